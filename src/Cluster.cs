@@ -267,7 +267,7 @@ using torneTec.FlexRayMM.MessageManager.Interfaces;
             // recognise this element as a cluster.
             m_Type = EElementType.Cluster;
 
-            // A capacity of one is only a sizing hint for the usual single project and channel. It
+            // A capacity of one is only a sizing hint for the usual single root and channel. It
             // does not limit how many links can be added.
             m_Root = new List<IElement>(1);
             m_Channel = new List<IElement>(1);
@@ -543,7 +543,7 @@ using torneTec.FlexRayMM.MessageManager.Interfaces;
         /// <param name="sendMessage">The callback delegate used to send messages to the message queue.</param>
         public override void RebuildInterconnections(SendMessage sendMessage)
         {
-            // The base links are restored first. Then the project, channel and control unit lists
+            // The base links are restored first. Then the root, channel and control unit lists
             // loaded from the saved data are re-linked to this cluster in both directions.
             base.RebuildInterconnections(sendMessage);
             AddListToParents(m_Root);
@@ -741,7 +741,7 @@ using torneTec.FlexRayMM.MessageManager.Interfaces;
             // cluster's links directly.
             switch (childType)
             {
-                case EElementType.Ecu:
+                case EElementType.ECU:
                     return m_ECU;
                 case EElementType.Channel:
                     return m_Channel;
@@ -755,10 +755,10 @@ using torneTec.FlexRayMM.MessageManager.Interfaces;
         {
             switch (parentType)
             {
-                case EElementType.Project:
+                case EElementType.Root:
                     return m_Root;
             }
-            // A project is the only valid parent type. Any other type throws.
+            // The root is the only valid parent type. Any other type throws.
             throw new IncorrectElementTypeException(parentType);
         }
 
@@ -771,7 +771,7 @@ using torneTec.FlexRayMM.MessageManager.Interfaces;
             // both this list and the base state unchanged.
             switch (childElement.Type)
             {
-                case EElementType.Ecu:
+                case EElementType.ECU:
                     // Duplicates are not checked, so registering the same control unit twice adds
                     // it twice.
                     m_ECU.Add(childNode);
@@ -794,7 +794,7 @@ using torneTec.FlexRayMM.MessageManager.Interfaces;
             IElement childNode = childElement as IElement;
             switch (childElement.Type)
             {
-                case EElementType.Ecu:
+                case EElementType.ECU:
                     // Remove deletes only the first occurrence. If the element is not in the list,
                     // nothing is removed, and the base unregistration still runs.
                     m_ECU.Remove(childNode);
@@ -813,12 +813,12 @@ using torneTec.FlexRayMM.MessageManager.Interfaces;
         public override void RegisterParent(IElementSuperUser parentElement)
         {
             IElement parentNode = parentElement as IElement;
-            // The type is checked before the base registration, so a parent that is not a project
+            // The type is checked before the base registration, so a parent that is not the root
             // throws and nothing is recorded.
             switch (parentElement.Type)
             {
-                case EElementType.Project:
-                    // Duplicates are not checked, so registering the same project twice adds it
+                case EElementType.Root:
+                    // Duplicates are not checked, so registering the same root twice adds it
                     // twice.
                     m_Root.Add(parentNode);
                     break;
@@ -834,8 +834,8 @@ using torneTec.FlexRayMM.MessageManager.Interfaces;
             IElement parentNode = parentElement as IElement;
             switch (parentElement.Type)
             {
-                case EElementType.Project:
-                    // Only the first occurrence is removed. If the project is absent, the list
+                case EElementType.Root:
+                    // Only the first occurrence is removed. If the root is absent, the list
                     // stays unchanged and the base still unregisters it.
                     m_Root.Remove(parentNode);
                     break;

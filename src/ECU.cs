@@ -2,11 +2,9 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
-using torneTec.FlexRayMM.FlexRayProject.Interfaces;
 using torneTec.FlexRayMM.FlexRayDataModel.Interfaces;
 using torneTec.FlexRayMM.MessageManager.Interfaces;
 using System.Globalization;
-using torneTec.FlexRayMM.FlexRayDataModel.Validation;
 
 
 
@@ -230,11 +228,11 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
           return m_InPort;
         case EElementType.OutPort:
           return m_OutPort;
-        // Physical ports share their lists with logical ports. A request for PhysicalInPort
-        // returns all in-ports, including the logical ones.
-        case EElementType.PhysicalInPort:
+        // HIL ports share their lists with plain ports. A request for HILInPort returns all
+        // in-ports, including the plain ones.
+        case EElementType.HILInPort:
           return m_InPort;
-        case EElementType.PhysicalOutPort:
+        case EElementType.HILOutPort:
           return m_OutPort;
         case EElementType.CommunicationController:
           return m_CommunicationController;
@@ -279,10 +277,10 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
         case EElementType.OutPort:
           m_OutPort.Add(castedElement);
           break;
-        case EElementType.PhysicalInPort:
+        case EElementType.HILInPort:
           m_InPort.Add(castedElement);
           break;
-        case EElementType.PhysicalOutPort:
+        case EElementType.HILOutPort:
           m_OutPort.Add(castedElement);
           break;
         case EElementType.CommunicationController:
@@ -321,10 +319,10 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
         case EElementType.OutPort:
           m_OutPort.Remove(castedElement);
           break;
-        case EElementType.PhysicalInPort:
+        case EElementType.HILInPort:
           m_InPort.Remove(castedElement);
           break;
-        case EElementType.PhysicalOutPort:
+        case EElementType.HILOutPort:
           m_OutPort.Remove(castedElement);
           break;
         case EElementType.CommunicationController:

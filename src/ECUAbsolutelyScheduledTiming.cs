@@ -40,14 +40,14 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
         /// <param name="id">Id of the element.</param>
         /// <param name="sendMessage">Associated SendMessage handler.</param>
         /// <remarks>
-        /// The ECUAbsolutelyScheduledTiming.Type returns EElementType.ECUPhysicalTiming.
+        /// The ECUAbsolutelyScheduledTiming.Type returns EElementType.ECUAbsolutelyScheduledTiming.
         /// </remarks>
         public ECUAbsolutelyScheduledTiming(string id, SendMessage sendMessage)
             : base(id, sendMessage)
         {
             // The type is fixed before the parameters are created, so the element reports
-            // ECUPhysicalTiming from the moment construction finishes.
-            m_Type = EElementType.ECUPhysicalTiming;
+            // ECUAbsolutelyScheduledTiming from the moment construction finishes.
+            m_Type = EElementType.ECUAbsolutelyScheduledTiming;
             // This runs after the base constructor, so m_SendMessage and m_ParametersCollection
             // already exist when each Parameter is built and registered.
             CreateParameters();

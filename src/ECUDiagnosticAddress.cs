@@ -2,11 +2,9 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
-using torneTec.FlexRayMM.FlexRayProject.Interfaces;
 using torneTec.FlexRayMM.FlexRayDataModel.Interfaces;
 using torneTec.FlexRayMM.MessageManager.Interfaces;
 using System.Globalization;
-using torneTec.FlexRayMM.FlexRayDataModel.Validation;
 
 
 

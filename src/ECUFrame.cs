@@ -56,7 +56,7 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
         public ECUFrame(string id, SendMessage sendMessage)
             : base(id, sendMessage)
         {
-            m_Type = EElementType.epECUFrame;
+            m_Type = EElementType.ECUFrame;
             m_ECULPDU = new List<IElement>();
             m_Channel = new List<IElement>();
             m_ECUFrameMultiplexer = new List<IElement>();
@@ -132,11 +132,11 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
         {
             switch (childType)
             {
-                case EElementType.epECUFrameMultiplexer:
+                case EElementType.ECUFrameMultiplexer:
                     return m_ECUFrameMultiplexer;
-                case EElementType.epECUSignalInstance:
+                case EElementType.ECUSignalInstance:
                     return m_ECUSignalInstance;
-                case EElementType.epECUAbsolutelyScheduledTiming:
+                case EElementType.ECUAbsolutelyScheduledTiming:
                     return m_ECUAbsolutelyScheduledTiming;
                 default:
                     throw new IncorrectElementTypeException(childType);
@@ -151,13 +151,13 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
         {
             switch (parentType)
             {
-                case EElementType.epInPort:
+                case EElementType.InPort:
                     return m_InPort;
-                case EElementType.epOutPort:
+                case EElementType.OutPort:
                     return m_OutPort;
-                case EElementType.epChannel:
+                case EElementType.Channel:
                     return m_Channel;
-                case EElementType.epECULPDU:
+                case EElementType.ECULPDU:
                     return m_ECULPDU;
                 default:
                     throw new IncorrectElementTypeException(parentType);
@@ -177,13 +177,13 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
             IElement parentElement = childElement as IElement;
             switch (childElement.Type)
             {
-                case EElementType.epECUFrameMultiplexer:
+                case EElementType.ECUFrameMultiplexer:
                     m_ECUFrameMultiplexer.Add(parentElement);
                     break;
-                case EElementType.epECUSignalInstance:
+                case EElementType.ECUSignalInstance:
                     m_ECUSignalInstance.Add(parentElement);
                     break;
-                case EElementType.epECUAbsolutelyScheduledTiming:
+                case EElementType.ECUAbsolutelyScheduledTiming:
                     m_ECUAbsolutelyScheduledTiming.Add(parentElement);
                     break;
                 default:
@@ -203,13 +203,13 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
             IElement parentElement = childElement as IElement;
             switch (childElement.Type)
             {
-                case EElementType.epECUFrameMultiplexer:
+                case EElementType.ECUFrameMultiplexer:
                     m_ECUFrameMultiplexer.Remove(parentElement);
                     break;
-                case EElementType.epECUSignalInstance:
+                case EElementType.ECUSignalInstance:
                     m_ECUSignalInstance.Remove(parentElement);
                     break;
-                case EElementType.epECUAbsolutelyScheduledTiming:
+                case EElementType.ECUAbsolutelyScheduledTiming:
                     m_ECUAbsolutelyScheduledTiming.Remove(parentElement);
                     break;
                 default:
@@ -228,16 +228,16 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
             IElement copiedParentElement = parentElement as IElement;
             switch (parentElement.Type)
             {
-                case EElementType.epInPort:
+                case EElementType.InPort:
                     m_InPort.Add(copiedParentElement);
                     break;
-                case EElementType.epOutPort:
+                case EElementType.OutPort:
                     m_OutPort.Add(copiedParentElement);
                     break;
-                case EElementType.epChannel:
+                case EElementType.Channel:
                     m_Channel.Add(copiedParentElement);
                     break;
-                case EElementType.epECULPDU:
+                case EElementType.ECULPDU:
                     m_ECULPDU.Add(copiedParentElement);
                     break;
                 default:
@@ -257,16 +257,16 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
             IElement copiedParentElement = parentElement as IElement;
             switch (parentElement.Type)
             {
-                case EElementType.epInPort:
+                case EElementType.InPort:
                     m_InPort.Remove(copiedParentElement);
                     break;
-                case EElementType.epOutPort:
+                case EElementType.OutPort:
                     m_OutPort.Remove(copiedParentElement);
                     break;
-                case EElementType.epChannel:
+                case EElementType.Channel:
                     m_Channel.Remove(copiedParentElement);
                     break;
-                case EElementType.epECULPDU:
+                case EElementType.ECULPDU:
                     m_ECULPDU.Remove(copiedParentElement);
                     break;
                 default:

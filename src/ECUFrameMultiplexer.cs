@@ -31,7 +31,7 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
         public ECUFrameMultiplexer(string id, SendMessage sendMessage)
             : base(id, sendMessage)
         {
-            m_Type = EElementType.epECUFrameMultiplexer;
+            m_Type = EElementType.ECUFrameMultiplexer;
             // Capacity 1 is only a starting size. RegisterParent can still add more than one
             // frame, because the list grows as needed.
             m_ECUFrame = new List<IElement>(1);
@@ -72,7 +72,7 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
         {
             switch (childType)
             {
-                case EElementType.epECUSubFrame:
+                case EElementType.ECUSubFrame:
                     return m_ECUSubFrame;
                 default:
                     throw new IncorrectElementTypeException(childType);
@@ -83,7 +83,7 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
         {
             switch (parentType)
             {
-                case EElementType.epECUFrame:
+                case EElementType.ECUFrame:
                     return m_ECUFrame;
                 default:
                     throw new IncorrectElementTypeException(parentType);
@@ -97,7 +97,7 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
             IElement parentElement = childElement as IElement;
             switch (childElement.Type)
             {
-                case EElementType.epECUSubFrame:
+                case EElementType.ECUSubFrame:
                     m_ECUSubFrame.Add(parentElement);
                     break;
                 default:
@@ -116,7 +116,7 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
             IElement parentElement = childElement as IElement;
             switch (childElement.Type)
             {
-                case EElementType.epECUSubFrame:
+                case EElementType.ECUSubFrame:
                     m_ECUSubFrame.Remove(parentElement);
                     break;
                 default:
@@ -134,7 +134,7 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
             IElement copiedParentElement = parentElement as IElement;
             switch (parentElement.Type)
             {
-                case EElementType.epECUFrame:
+                case EElementType.ECUFrame:
                     m_ECUFrame.Add(copiedParentElement);
                     break;
                 default:
@@ -152,7 +152,7 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
             IElement copiedParentElement = parentElement as IElement;
             switch (parentElement.Type)
             {
-                case EElementType.epECUFrame:
+                case EElementType.ECUFrame:
                     m_ECUFrame.Remove(copiedParentElement);
                     break;
                 default:

@@ -1,10 +1,8 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using torneTec.FlexRayMM.FlexRayProject.Interfaces;
 using torneTec.FlexRayMM.FlexRayDataModel.Interfaces;
 using torneTec.FlexRayMM.MessageManager.Interfaces;
-using torneTec.FlexRayMM.FlexRayDataModel.Validation;
 
 
 

@@ -6,7 +6,7 @@ using torneTec.FlexRayMM.FlexRayDataModel.Interfaces;
 namespace torneTec.FlexRayMM.FlexRayDataModel
 {
     /// <summary>
-    /// Signal definition owned by an FlxECU parent, with ECUCoding and ECUSignalInstance children.
+    /// Signal definition owned by the root, with ECUCoding and ECUSignalInstance children.
     /// Every other link kind throws IncorrectElementTypeException.
     /// </summary>
     internal class ECUSignal : Element
@@ -115,13 +115,13 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
             }
         }
         /// <summary>
-        /// FlxECU is the only accepted parent kind, and its links are stored in m_Root.
+        /// The root is the only accepted parent kind, and its links are stored in m_Root.
         /// </summary>
         public override IList<IElement> GetParents(EElementType parentType)
         {
             switch (parentType)
             {
-                case EElementType.FlxECU:
+                case EElementType.Root:
                     return m_Root;
                 default:
                     throw new IncorrectElementTypeException(parentType);
@@ -170,14 +170,14 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
         }
  
         /// <summary>
-        /// Nothing here stops several FlxECU parents from being added, despite the capacity of 1.
+        /// Nothing here stops several root parents from being added, despite the capacity of 1.
         /// </summary>
         public override void RegisterParent(IElementSuperUser parentElement)
         {
             IElement parentObject = parentElement as IElement;
             switch (parentElement.Type)
             {
-                case EElementType.FlxECU:
+                case EElementType.Root:
                     m_Root.Add(parentObject);
                     break;
                 default:
@@ -191,7 +191,7 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
             IElement parentObject = parentElement as IElement;
             switch (parentElement.Type)
             {
-                case EElementType.FlxECU:
+                case EElementType.Root:
                     m_Root.Remove(parentObject);
                     break;
                 default:

@@ -44,7 +44,7 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
     {
       // The type is set here because peers' Register/Unregister methods switch on Type to decide
       // which list this element goes into.
-      m_Type = EElementType.SubFrame;
+      m_Type = EElementType.ECUSubFrame;
 
       // The initial capacity of 1 reflects the usual single multiplexer parent. The list still
       // grows if more parents register.

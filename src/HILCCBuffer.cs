@@ -316,12 +316,12 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
             IList<IElement> ret;
             switch (parentType)
             {
-                case EElementType.CC:
+                case EElementType.CommunicationController:
                     ret = m_CommunicationController;
                     break;
                 
                 default:
-                    // The only valid parent type is CC. Any other type throws.
+                    // The only valid parent type is a controller. Any other type throws.
                     throw new IncorrectElementTypeException(parentType);
             }
             return ret;
@@ -393,12 +393,12 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
         /// <param name="parentElement">Parent element to be registered</param>
         public override void RegisterParent(IElementSuperUser parentElement)
         {
-            // Only CC parents are tracked. Other parent types throw before the base class sees
+            // Only controller parents are tracked. Other parent types throw before the base class sees
             // them.
             IElement element = parentElement as IElement;
             switch (parentElement.Type)
             {
-                case EElementType.CC:
+                case EElementType.CommunicationController:
                     m_CommunicationController.Add(element);
                     break;                
                 default:
@@ -416,11 +416,11 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
         /// <param name="parentElement">Parent element to be unregistered</param>
         public override void UnregisterParent(IElementSuperUser parentElement)
         {
-            // Unregistering a CC parent that was never registered still calls the base method.
+            // Unregistering a controller parent that was never registered still calls the base method.
             IElement element = parentElement as IElement;
             switch (parentElement.Type)
             {
-                case EElementType.CC:
+                case EElementType.CommunicationController:
                     m_CommunicationController.Remove(element);
                     break;                
                 default:

@@ -317,9 +317,8 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
             IElement element = parentElement as IElement;
             switch (parentElement.Type)
             {
-                // Cycle parents are accepted and passed to the base class, but no list for them is
-                // kept here.
-                case EElementType.Cycle:
+                // ECU parents are passed to the base class, which keeps them in its ECU list.
+                case EElementType.ECU:
                     break;
                 case EElementType.HILApplicationTask:
                     m_HILApplicationTask.Add(element);
@@ -342,9 +341,9 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
             IElement element = parentElement as IElement;
             switch (parentElement.Type)
             {
-                // Cycle parents are passed to the base class without touching any local list,
+                // ECU parents are passed to the base class, which removes them from its ECU list,
                 // mirroring RegisterParent.
-                case EElementType.Cycle:
+                case EElementType.ECU:
                     break;
                 case EElementType.HILApplicationTask:
                     // Remove takes out only the first matching entry and does nothing if the

@@ -59,7 +59,7 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
         {
             // The type tag is set before the lists and parameters are created. It is what the
             // registration switches of linked elements compare against.
-            m_Type = EElementType.EHILFrame;
+            m_Type = EElementType.HILFrame;
             // Buffer and out-port lists start with capacity 1. Capacity only sizes the first
             // allocation; Add still grows them past one entry.
             m_HILCCBuffer = new List<IElement>(1);
@@ -251,9 +251,9 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
             // a string with the en-US culture on load.
             CreateParameter(out m_ECUFrameId, "ECUFrameId", typeof(String), "", false);
             CreateParameter(out m_ECUFrameRef, "ECUFrameRef", typeof(IElement), null, false);
-            // Transmission mode defaults to EContinuous, and only a non-null stored value
+            // Transmission mode defaults to Continuous, and only a non-null stored value
             // overrides it.
-            CreateParameter(out m_TransmissionMode, "TransmissionMode", typeof(ETransmissionMode), ETransmissionMode.EContinuous, true);
+            CreateParameter(out m_TransmissionMode, "TransmissionMode", typeof(ETransmissionMode), ETransmissionMode.Continuous, true);
             CreateParameter(out m_KeySlotWasUsed, "KeySlotWasUsed", typeof(Boolean), null, true);
             CreateParameter(out m_FlexRayKeyFrameType, "FlexRayKeyFrameType", typeof(EFlexRayKeySlotType), null, true);
             CreateParameter(out m_FillBit, "FillBit", typeof(Boolean), false, true);
@@ -350,7 +350,7 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
             IList<IElement> retVal;
             switch (childType)
             {
-                case EElementType.EHILSignalInstance:
+                case EElementType.HILSignalInstance:
                     retVal = m_HILSignalInstance;
                     break;
                 default:
@@ -371,19 +371,19 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
             IList<IElement> retVal;
             switch (parentType)
             {
-                case EElementType.EHILCCBuffer:
+                case EElementType.HILCCBuffer:
                     retVal = m_HILCCBuffer;
                     break;
-                case EElementType.EHILOutPort:
+                case EElementType.HILOutPort:
                     retVal = m_HILOutPort;
                     break;
-                case EElementType.EHILInPort:
+                case EElementType.HILInPort:
                     retVal = m_HILInPort;
                     break;
-                case EElementType.EHILCommunicationTask:
+                case EElementType.HILCommunicationTask:
                     retVal = m_HILCommunicationTask;
                     break;
-                case EElementType.EHILLPDU:
+                case EElementType.HILLPDU:
                     retVal = m_HILLPDU;
                     break;
                 default:
@@ -406,7 +406,7 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
             IElement childElementNoSu = childElement as IElement;
             switch (childElement.Type)
             {
-                case EElementType.EHILSignalInstance:
+                case EElementType.HILSignalInstance:
                     m_HILSignalInstance.Add(childElementNoSu);
                     break;
                 default:
@@ -426,7 +426,7 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
             IElement childElementNoSu = childElement as IElement;
             switch (childElement.Type)
             {
-                case EElementType.EHILSignalInstance:
+                case EElementType.HILSignalInstance:
                     // Remove drops only the first matching entry and does nothing if the element
                     // is absent. A child registered twice stays listed once after one unregister.
                     m_HILSignalInstance.Remove(childElementNoSu);
@@ -446,21 +446,21 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
             IElement parentElementNoSu = parentElement as IElement;
             switch (parentElement.Type)
             {
-                case EElementType.EHILCCBuffer:
+                case EElementType.HILCCBuffer:
                     // Duplicate registrations are not filtered, so registering the same buffer
                     // twice lists it twice.
                     m_HILCCBuffer.Add(parentElementNoSu);
                     break;   
-                case EElementType.EHILOutPort:
+                case EElementType.HILOutPort:
                     m_HILOutPort.Add(parentElementNoSu);
                     break;
-                case EElementType.EHILInPort:
+                case EElementType.HILInPort:
                     m_HILInPort.Add(parentElementNoSu);
                     break;
-                case EElementType.EHILCommunicationTask:
+                case EElementType.HILCommunicationTask:
                     m_HILCommunicationTask.Add(parentElementNoSu);
                     break;
-                case EElementType.EHILLPDU:
+                case EElementType.HILLPDU:
                     m_HILLPDU.Add(parentElementNoSu);
                     break;
                 default:
@@ -480,21 +480,21 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
             IElement parentElementNoSu = parentElement as IElement;
             switch (parentElement.Type)
             {
-                case EElementType.EHILCCBuffer:
+                case EElementType.HILCCBuffer:
                     // List.Remove returns false without throwing when the parent was never
                     // registered, so an unbalanced unregister passes silently here.
                     m_HILCCBuffer.Remove(parentElementNoSu);
                     break;
-                case EElementType.EHILOutPort:
+                case EElementType.HILOutPort:
                     m_HILOutPort.Remove(parentElementNoSu);
                     break;
-                case EElementType.EHILInPort:
+                case EElementType.HILInPort:
                     m_HILInPort.Remove(parentElementNoSu);
                     break;
-                case EElementType.EHILCommunicationTask:
+                case EElementType.HILCommunicationTask:
                     m_HILCommunicationTask.Remove(parentElementNoSu);
                     break;
-                case EElementType.EHILLPDU:
+                case EElementType.HILLPDU:
                     m_HILLPDU.Remove(parentElementNoSu);
                     break;
                 default:

@@ -52,7 +52,7 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
         public HILInPort(string id, SendMessage sendMessage)
             : base(id, sendMessage)
         {
-            m_Type = EElementType.eEMHILInPort;
+            m_Type = EElementType.HILInPort;
             // The capacity of 1 is only an initial size. RegisterParent can add further tasks.
             m_HILCommunicationTask = new List<IElement>(1);
             m_HILFrame = new List<IElement>();
@@ -251,13 +251,13 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
             // throws rather than returning an empty list.
             switch (childType)
             {
-                case EElementType.eEMHILFrame:
+                case EElementType.HILFrame:
                     // The live list is returned, so changes made by the caller alter this port's
                     // links directly.
                     return this.m_HILFrame;
-                case EElementType.eEMHILSignalInstance:
+                case EElementType.HILSignalInstance:
                     return this.m_HILSignalInstance;
-                case EElementType.eEMHILLPDU:
+                case EElementType.HILLPDU:
                     return this.m_HILLPDU;
                 default:
                     throw new IncorrectElementTypeException(childType);
@@ -272,11 +272,11 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
         {
             switch (parentType)
             {
-                case EElementType.eECU:
+                case EElementType.ECU:
                     // ECU parents come from the m_ECU list kept by the base class. RegisterParent
                     // does not add to any list of its own for them.
                     return this.m_ECU;
-                case EElementType.eEMTask:
+                case EElementType.HILCommunicationTask:
                     return this.m_HILCommunicationTask;
                 default:
                     throw new IncorrectElementTypeException(parentType);
@@ -295,13 +295,13 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
             IElement element = childElement as IElement;
             switch (childElement.Type)
             {
-                case EElementType.eEMHILFrame:
+                case EElementType.HILFrame:
                     this.m_HILFrame.Add(element);
                     break;
-                case EElementType.eEMHILSignalInstance:
+                case EElementType.HILSignalInstance:
                     this.m_HILSignalInstance.Add(element);
                     break;
-                case EElementType.eEMHILLPDU:
+                case EElementType.HILLPDU:
                     this.m_HILLPDU.Add(element);
                     break;
                 default:
@@ -320,15 +320,15 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
             IElement element = childElement as IElement;
             switch (childElement.Type)
             {
-                case EElementType.eEMHILFrame:
+                case EElementType.HILFrame:
                     // Removing an element that is not in the list does nothing here, but the base
                     // class is still notified.
                     this.m_HILFrame.Remove(element);
                     break;
-                case EElementType.eEMHILSignalInstance:
+                case EElementType.HILSignalInstance:
                     this.m_HILSignalInstance.Remove(element);
                     break;
-                case EElementType.eEMHILLPDU:
+                case EElementType.HILLPDU:
                     this.m_HILLPDU.Remove(element);
                     break;
                 default:
@@ -348,9 +348,9 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
             switch (parentElement.Type)
             {
                 // ECUs are accepted without being stored here. The base call below handles them.
-                case EElementType.eECU:
+                case EElementType.ECU:
                     break;
-                case EElementType.eEMTask:
+                case EElementType.HILCommunicationTask:
                     // The same task can be added twice, because nothing checks whether it is
                     // already in the list.
                     this.m_HILCommunicationTask.Add(element);
@@ -374,9 +374,9 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
             switch (parentElement.Type)
             {
                 // Unregistering an ECU touches no local list and goes straight to the base class.
-                case EElementType.eECU:
+                case EElementType.ECU:
                     break;
-                case EElementType.eEMTask:
+                case EElementType.HILCommunicationTask:
                     this.m_HILCommunicationTask.Remove(element);
                     break;
                 default:

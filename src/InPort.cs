@@ -121,15 +121,15 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
 				case EElementType.ECULPDU: 
 					childrenList = m_ECULPDU;
 					break;
-				case EElementType.ECUFrameTriggering:
+				case EElementType.HILFrame:
 					// These types are accepted as children but no list is kept for them, so
 					// callers get null rather than an exception.
 					childrenList = null;
 					break;
-				case EElementType.ECUSignal:
+				case EElementType.HILSignalInstance:
 					childrenList = null;
 					break;
-				case EElementType.ECULPDUInstance:
+				case EElementType.HILLPDU:
 					childrenList = null;
 					break;
 				case EElementType.ECUSignalInstance:
@@ -156,7 +156,7 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
 				case EElementType.ECU:
 					parentsList = m_ECU;
 					break;
-				case EElementType.PNCVector:
+				case EElementType.HILCommunicationTask:
 					parentsList = null;
 					break;
 				case EElementType.Channel:
@@ -174,7 +174,7 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
 
 		/// <summary>
 		/// The port's own list is updated before the base registration, and an unknown type throws
-		/// before the base is called. ECUFrameTriggering, ECUSignal and ECULPDUInstance are passed
+		/// before the base is called. HILFrame, HILSignalInstance and HILLPDU are passed
 		/// to the base without being tracked here.
 		/// </summary>
 		public override void RegisterChild(IElementSuperUser childElement)
@@ -195,9 +195,9 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
 				case EElementType.ECUSignalInstance:
 					m_ECUSignalInstance.Add(childElem);
 					break;
-				case EElementType.ECUFrameTriggering:
-				case EElementType.ECUSignal:
-				case EElementType.ECULPDUInstance:
+				case EElementType.HILFrame:
+				case EElementType.HILSignalInstance:
+				case EElementType.HILLPDU:
 					break;
 				default:
 					// The exception carries the child's Id and type, so the error shows which
@@ -226,9 +226,9 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
 				case EElementType.ECUSignalInstance:
 					m_ECUSignalInstance.Remove(childElem);
 					break;
-				case EElementType.ECUFrameTriggering:
-				case EElementType.ECUSignal:
-				case EElementType.ECULPDUInstance:
+				case EElementType.HILFrame:
+				case EElementType.HILSignalInstance:
+				case EElementType.HILLPDU:
 					break;
 				default:
 					throw new IncorrectElementTypeException(childElement.Id, childElement.Type);
@@ -237,7 +237,7 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
 		}
 		
 		/// <summary>
-		/// A PNCVector parent is accepted and passed to the base but not tracked in this port's
+		/// A communication task parent is accepted and passed to the base but not tracked in this port's
 		/// lists. On a port that was loaded, m_Channel is null, so registering a Channel parent
 		/// will throw.
 		/// </summary>
@@ -257,7 +257,7 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
 				case EElementType.Channel:
 					m_Channel.Add(parent);
 					break;
-				case EElementType.PNCVector:
+				case EElementType.HILCommunicationTask:
 					break;
 				default:
 					throw new IncorrectElementTypeException(parentElement.Id, parentElement.Type);
@@ -284,7 +284,7 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
 				case EElementType.Channel:
 					m_Channel.Remove(parent);
 					break;
-				case EElementType.PNCVector:
+				case EElementType.HILCommunicationTask:
 					break;
 				default:
 					throw new IncorrectElementTypeException(parentElement.Id, parentElement.Type);
