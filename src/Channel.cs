@@ -52,6 +52,8 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
 				m_Cluster = (IList<IElement>)info.GetValue("m_Cluster", typeof(IList<IElement>));
 				m_CommunicationController = (IList<IElement>)info.GetValue("m_CommunicationController", typeof(IList<IElement>));
 				m_ECUFrame = (IList<IElement>)info.GetValue("m_ECUFrame", typeof(IList<IElement>));
+				m_InPort = (IList<IElement>)info.GetValue("m_InPort", typeof(IList<IElement>));
+				m_OutPort = (IList<IElement>)info.GetValue("m_OutPort", typeof(IList<IElement>));
 
 				// Must follow the base constructor, whose CreateParameters made the dictionary,
 				// and precede the value lookups below.
@@ -98,7 +100,7 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
 
 		/// <summary>
 		/// The base call restores the message sink first. Then the Cluster parents and the
-		/// controller and frame children are copied into the base dictionaries.
+		/// controller, frame and port children are copied into the base dictionaries.
 		/// </summary>
 		public override void RebuildInterconnections(MessageManagerInterface sendMessage)
 		{
@@ -106,6 +108,8 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
 			AddListToParents(m_Cluster);
 			AddListToChildren(m_CommunicationController);
 			AddListToChildren(m_ECUFrame);
+			AddListToChildren(m_InPort);
+			AddListToChildren(m_OutPort);
 		}
 
 		protected void CreateParameters()

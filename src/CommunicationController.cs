@@ -312,6 +312,11 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
                     m_BuffersNumber.Value = Convert.ToUInt32(value, formatProvider);
                 }
 
+                if (m_DeserializedParametes.TryGetValue("m_TerminationMode", out value) && value != null)
+                {
+                    m_TerminationMode.Value = Convert.ToUInt32(value, formatProvider);
+                }
+
                 // !!! Workaround for data read from a project file before this property was implemented.
                 // Other implemented components (e.g. GUI) can not handle an empty value.
                 if (m_DeserializedParametes.TryGetValue("m_CCMembership", out value))
@@ -524,6 +529,7 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
             info.AddValue("m_MessageBuffer1DataSize", m_MessageBuffer1DataSize.Value);
             info.AddValue("m_MessageBuffer2DataSize", m_MessageBuffer2DataSize.Value);
             info.AddValue("m_LastMessageBufferInSegment1", m_LastMessageBufferInSegment1.Value);
+            info.AddValue("m_TerminationMode", m_TerminationMode.Value);
             // CCMembership is always written, so files saved by this code never hit the null
             // fallback in the deserializing constructor.
             info.AddValue("m_CCMembership", m_CCMembership.Value);

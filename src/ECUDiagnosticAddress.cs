@@ -65,8 +65,8 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
         }
         if (m_DeserializedParametes.TryGetValue("m_DiagnosticAddress", out parametervalue) && parametervalue != null)
         {
-          // The value is converted to a string with the en-US culture when it is read back.
-          m_DiagnosticAddress.Value = Convert.ToString(parametervalue, provider);
+          // The value is converted to an int with the en-US culture when it is read back.
+          m_DiagnosticAddress.Value = Convert.ToInt32(parametervalue, provider);
         }
       }
       catch
@@ -90,8 +90,6 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
       m_DiagnosticAddressType = new Parameter("DiagnosticAddressType", typeof(EDiagnosticAddressType), null, false, m_SendMessage);
       m_ParametersCollection.Add(m_DiagnosticAddressType.Id, m_DiagnosticAddressType);
 
-      // Loading converts DiagnosticAddress to a string, even though the parameter is declared here
-      // as int.
       m_DiagnosticAddress = new Parameter("DiagnosticAddress", typeof(int), null, false, m_SendMessage);
       m_ParametersCollection.Add(m_DiagnosticAddress.Id, m_DiagnosticAddress);
     }

@@ -145,9 +145,7 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
                 }
                 if (m_DeserializedParametes.TryGetValue("m_SlotId", out deserializedValue) && deserializedValue != null)
                 {
-                    // The parameter is declared as uint, but the saved value is restored with
-                    // ToInt32.
-                    m_SlotId.Value = Convert.ToInt32(deserializedValue, invariant);
+                    m_SlotId.Value = Convert.ToUInt32(deserializedValue, invariant);
                 }
                 if (m_DeserializedParametes.TryGetValue("m_PayloadLength", out deserializedValue) && deserializedValue != null)
                 {

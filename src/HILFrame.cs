@@ -123,10 +123,9 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
                     m_TransmissionMode.Value = (ETransmissionMode)deserializedValue;
                 }
 
-                // This reads the stream key "m_KeySlotIsUsed" into m_KeySlotWasUsed. GetObjectData
-                // writes no key for this parameter, so the value only comes from streams that
-                // still carry the old name. Keep the key string as it is, or those values are
-                // silently dropped.
+                // This reads the stream key "m_KeySlotIsUsed" into m_KeySlotWasUsed, the key
+                // GetObjectData writes. Keep the key string as it is, or saved values are silently
+                // dropped.
                 DeserializeBooleanWithAccessInfo(ref m_KeySlotWasUsed, "m_KeySlotIsUsed");
 
                 if (m_DeserializedParametes.TryGetValue("m_FlexRayKeyFrameType", out deserializedValue) && deserializedValue != null)
@@ -301,6 +300,8 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
             info.AddValue("m_TransmissionMode", m_TransmissionMode.Value);
             info.AddValue("m_FlexRayKeyFrameType", m_FlexRayKeyFrameType.Value);
             info.AddValue("m_FlexRayKeyFrameTypeRW", m_FlexRayKeyFrameType.Configurable);
+            info.AddValue("m_KeySlotIsUsed", m_KeySlotWasUsed.Value);
+            info.AddValue("m_KeySlotIsUsedRW", m_KeySlotWasUsed.Configurable);
             info.AddValue("m_FillBit", m_FillBit.Value);
             info.AddValue("m_TXCRCAlgorithmId", m_TXCRCAlgorithmId.Value);
             info.AddValue("m_TXCRCAlgorithmIdRW", m_TXCRCAlgorithmId.Configurable);

@@ -131,9 +131,6 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
                 // RXPayloadLengthPort is created with a null default, so a project saved without
                 // this key keeps null here rather than false.
                 DeserializeBooleanWithAccessInfo(ref m_RXPayloadLengthPort, "m_RXPayloadLengthPort");
-                // GetObjectData writes no "m_GenerateTRCSignalVariable" or
-                // "m_GenerateTRCFrameVariable" keys, so for projects saved by this class these two
-                // calls find nothing and the defaults from CreateParameters remain.
                 DeserializeBooleanWithAccessInfo(ref m_GenerateTRCSignalVariable, "m_GenerateTRCSignalVariable");
                 DeserializeBooleanWithAccessInfo(ref m_GenerateTRCFrameVariable, "m_GenerateTRCFrameVariable");
                 DeserializeBooleanWithAccessInfo(ref m_GenerateTRCPDURawDataVariables, "m_GenerateTRCPDURawDataVariables");
@@ -226,6 +223,10 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
             info.AddValue("m_CCMembership", m_CCMembership.Value);
             info.AddValue("m_RXPayloadLengthPort", m_RXPayloadLengthPort.Value);
             info.AddValue("m_RXPayloadLengthPortRW", m_RXPayloadLengthPort.Configurable);
+            info.AddValue("m_GenerateTRCSignalVariable", m_GenerateTRCSignalVariable.Value);
+            info.AddValue("m_GenerateTRCSignalVariableRW", m_GenerateTRCSignalVariable.Configurable);
+            info.AddValue("m_GenerateTRCFrameVariable", m_GenerateTRCFrameVariable.Value);
+            info.AddValue("m_GenerateTRCFrameVariableRW", m_GenerateTRCFrameVariable.Configurable);
             info.AddValue("m_GenerateTRCPDURawDataVariables", m_GenerateTRCPDURawDataVariables.Value);
             info.AddValue("m_GenerateTRCPDURawDataVariablesRW", m_GenerateTRCPDURawDataVariables.Configurable);
             info.AddValue("m_GenerateTRCPDUCRCVariables", m_GenerateTRCPDUCRCVariables.Value);

@@ -151,6 +151,7 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
                 {
                     ((Parameter)m_FlexRayKeyFrameType).Configurable = Convert.ToBoolean(val, provider);
                 }
+                DeserializeBoolean(ref m_FillBit, "m_FillBit");
                 // The software and hardware disable flags are nullable booleans. They change from
                 // their null default only when a non-null stored value is present.
                 if (m_DeserializedParametes.TryGetValue("m_IsSWDisableable", out val) && val != null)
@@ -281,6 +282,7 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
             info.AddValue("m_TransmissionMode", m_TransmissionMode.Value);
             info.AddValue("m_FillBit", (object)m_FillBit.Value);
             info.AddValue("m_FlexRayKeyFrameType", (object)m_FlexRayKeyFrameType.Value);
+            info.AddValue("m_FlexRayKeyFrameTypeRW", m_FlexRayKeyFrameType.Configurable);
             info.AddValue("m_IsSWDisableable", (object)m_IsSWDisableable.Value);
             info.AddValue("m_IsHWDisableable", (object)m_IsHWDisableable.Value);
             info.AddValue("m_IsRXPayloadLengthManipulable", (object)m_IsRXPayloadLengthManipulable.Value);

@@ -69,14 +69,17 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
 		{
 			try
 			{
-				// Only the ECU and controller links are stored; the channel, frame, LPDU and
-				// signal instance lists are not saved and are not created here, so they stay null
-				// after loading.
+				// The ECU, controller and channel links are stored; the frame, LPDU and signal
+				// instance lists are not saved and start empty after loading. Older saved data
+				// may have no channel list.
 				m_ECU = (IList<IElement>)info.GetValue("m_ECU", typeof(IList<IElement>));
 				m_CommunicationController = (IList<IElement>)info.GetValue("m_CommunicationController",
 																			typeof(IList<IElement>));
-
-				CreateParameters();
+				object value;
+				m_Channel = m_DeserializedParametes.TryGetValue("m_Channel", out value) ? (IList<IElement>)value : new List<IElement>();
+				m_ECUFrame = new List<IElement>();
+				m_ECULPDU = new List<IElement>();
+				m_ECUSignalInstance = new List<IElement>();
 			}
 			catch
 			{
@@ -86,11 +89,12 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
 
 		public override void RebuildInterconnections(SendMessage sendMessage)
 		{
-			// After loading, this port is added back to its stored ECU and controller parents;
-			// channel links are not restored here.
+			// After loading, this port is added back to its stored ECU, controller and channel
+			// parents.
 			base.RebuildInterconnections(sendMessage);
 			AddListToParents(m_ECU);
 			AddListToParents(m_CommunicationController);
+			AddListToParents(m_Channel);
 		}
 		#endregion Constructors
 
@@ -101,6 +105,7 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
 		{
 			info.AddValue("m_ECU", m_ECU);
 			info.AddValue("m_CommunicationController", m_CommunicationController);
+			info.AddValue("m_Channel", m_Channel);
 
 			base.GetObjectData(info, context);
 		}
@@ -238,8 +243,7 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
 		
 		/// <summary>
 		/// A communication task parent is accepted and passed to the base but not tracked in this port's
-		/// lists. On a port that was loaded, m_Channel is null, so registering a Channel parent
-		/// will throw.
+		/// lists.
 		/// </summary>
 		public override void RegisterParent(IElementSuperUser parentElement)
 		{

@@ -77,13 +77,16 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
         {
             try
             {
-                // Only the ECU and CommunicationController lists are read here. These are the same
-                // two keys that GetObjectData writes.
+                // The ECU, CommunicationController and Channel lists are read here. These are the
+                // same keys that GetObjectData writes; older saved data may have no channel list.
+                // The frame, LPDU and signal instance lists are not saved and start empty.
                 m_ECU = (IList<IElement>)info.GetValue("m_ECU", typeof(IList<IElement>));
                 m_CommunicationController = (IList<IElement>)info.GetValue("m_CommunicationController", typeof(IList<IElement>));
-                // Parameters are recreated after the two lists are restored, the same order as in
-                // HILLPDU.
-                CreateParameters();
+                object value;
+                m_Channel = m_DeserializedParametes.TryGetValue("m_Channel", out value) ? (IList<IElement>)value : new List<IElement>();
+                m_ECUFrame = new List<IElement>();
+                m_ECULPDU = new List<IElement>();
+                m_ECUSignalInstance = new List<IElement>();
             }
             catch
             {
@@ -97,12 +100,13 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
         /// <param name="sendMessage">Method to send change notification.</param>
         public override void RebuildInterconnections(SendMessage sendMessage)
         {
-            // Only the two serialized parent lists are relinked after the base has rebuilt its own
+            // The three serialized parent lists are relinked after the base has rebuilt its own
             // connections.
             base.RebuildInterconnections(sendMessage);
 
             AddListToParents(m_ECU);
             AddListToParents(m_CommunicationController);
+            AddListToParents(m_Channel);
         }
 
         #endregion
@@ -117,10 +121,11 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
         [SecurityPermission(SecurityAction.Demand, SerializationFormatter = true)]
         public override void GetObjectData(SerializationInfo info, StreamingContext context)
         {
-            // These two keys pair with the ones read in the deserialization constructor; a change
+            // These keys pair with the ones read in the deserialization constructor; a change
             // to one side must be made on both.
             info.AddValue("m_ECU", (object)m_ECU);
             info.AddValue("m_CommunicationController", (object)m_CommunicationController);
+            info.AddValue("m_Channel", (object)m_Channel);
             // The base adds its own entries last into the same SerializationInfo.
             base.GetObjectData(info, context);
         }

@@ -90,6 +90,67 @@ namespace torneTec.FlexRayMM.FlexRayDataModel.Tests
         }
 
         /// <summary>
+        /// Saves the structure with BinaryFormatter and loads it back as the loading tool does:
+        /// a binder asks GetDeserializationType, then RebuildStructureAndUpdate relinks.
+        /// </summary>
+        public static DataStructure SaveAndLoad(DataStructure structure)
+        {
+#pragma warning disable SYSLIB0011
+            BinaryFormatter formatter = new BinaryFormatter();
+            MemoryStream stream = new MemoryStream();
+            formatter.Serialize(stream, structure);
+            stream.Position = 0;
+            formatter.Binder = new Binder(structure);
+            DataStructure loaded = (DataStructure)formatter.Deserialize(stream);
+#pragma warning restore SYSLIB0011
+            loaded.RebuildStructureAndUpdate();
+            return loaded;
+        }
+
+        private class Binder : SerializationBinder
+        {
+            private readonly DataStructure m_Component;
+
+            public Binder(DataStructure component)
+            {
+                m_Component = component;
+            }
+
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                return m_Component.GetDeserializationType(new AssemblyName(assemblyName), typeName);
+            }
+        }
+
+        /// <summary>
+        /// Every element is back with the same type and every parameter, but those that hold
+        /// references into a structure, with the same value of its declared type and the same
+        /// configurable flag.
+        /// </summary>
+        public static void AssertSameValues(DataStructure saved, DataStructure loaded)
+        {
+            Assert.Equal(saved.Elements.Keys, loaded.Elements.Keys);
+            foreach (IElement element in saved.Elements.Values)
+            {
+                IElement copy = loaded.GetElement(element.Id);
+                Assert.Equal(element.Type, copy.Type);
+                foreach (IParameter parameter in element.GetParameters().Values)
+                {
+                    if (parameter.Type != typeof(IElement))
+                    {
+                        IParameter loadedParameter = copy.GetParameter(parameter.Id);
+                        // A default written as another number type comes back as the declared one.
+                        object expected = parameter.Value != null && parameter.Type.IsPrimitive
+                            ? Convert.ChangeType(parameter.Value, parameter.Type) : parameter.Value;
+                        Assert.True(expected?.GetType() == loadedParameter.Value?.GetType(), element.Id + "." + parameter.Id + ": " + loadedParameter.Value?.GetType());
+                        Assert.Equal(expected, loadedParameter.Value);
+                        Assert.True(parameter.Configurable == loadedParameter.Configurable, element.Id + "." + parameter.Id + " configurable");
+                    }
+                }
+            }
+        }
+
+        /// <summary>
         /// Disconnects every pair and checks that neither side lists the other any more.
         /// </summary>
         public static void UnlinkAll(DataStructure structure, string[,] links)
