@@ -70,12 +70,9 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
       get { return m_Value; }
     }
 
-    /// <summary>
-    /// Always reports false, whatever Value holds.
-    /// </summary>
     public bool Configured
     {
-      get { return false; }
+      get { return m_Value != null; }
     }
 
     public bool Configurable

@@ -53,7 +53,11 @@ namespace torneTec.FlexRayMM.FlexRayDataModel.Tests
             IElement root = structure.GetRootElement();
             structure.CreateElement("task", EElementType.HILCommunicationTask);
             IElement task = structure.GetElement("task");
+            structure.CreateElement("ecu", EElementType.ECU);
+            IElement ecu = structure.GetElement("ecu");
 
+            Assert.False(ecu.GetParameter("ResponseAddress").Configured);
+            Assert.True(root.GetParameter("TXSlotSafetyMarginFactor").Configured);
             Assert.Equal(1.5, root.GetParameter("TXSlotSafetyMarginFactor").Value);
             Assert.Equal(0.5, root.GetParameter("RXSlotSafetyMarginFactor").Value);
             Assert.Equal(1, task.GetParameter("CycleRepetition").Value);
@@ -62,6 +66,9 @@ namespace torneTec.FlexRayMM.FlexRayDataModel.Tests
             task.GetParameter("ShortName").Value = "Task 1";
             root.GetParameter("TXSlotSafetyMarginFactor").Value = 2.0;
 
+            ecu.GetParameter("ResponseAddress").Value = 7;
+
+            Assert.True(ecu.GetParameter("ResponseAddress").Configured);
             Assert.Equal("Task 1", task.ShortName);
             Assert.Equal(2.0, root.GetParameters()["TXSlotSafetyMarginFactor"].Value);
             Assert.Throws<KeyNotFoundException>(() => task.GetParameter("NoSuchParameter"));
