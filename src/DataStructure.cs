@@ -388,7 +388,11 @@ namespace torneTec.FlexRayMM.FlexRayDataModel {
             IElementSuperUser parent = (IElementSuperUser)m_ElementCollection[parentId];
             IElementSuperUser child = (IElementSuperUser)m_ElementCollection[childId];
 
-            // The parent owns the link bookkeeping; this class only resolves ids to elements.
+            // The parent owns the link bookkeeping. Its typed lists take the child before the base
+            // refuses a second link, so a link that already stands is refused here first.
+            if (parent.Children.ContainsKey(childId)) {
+                throw new ElementsAlreadyConnectedException(parentId, childId);
+            }
             parent.RegisterChild(child);
         }
 

@@ -62,6 +62,7 @@ namespace torneTec.FlexRayMM.FlexRayDataModel.Tests
             Assert.Throws<IncorrectElementTypeException>(() => structure.ConnectElements("cluster", "frame"));
             structure.ConnectElements("cluster", "ecu");
             Assert.Throws<ElementsAlreadyConnectedException>(() => structure.ConnectElements("cluster", "ecu"));
+            Assert.Equal(1, structure.GetElement("cluster").GetChildren(EElementType.ECU).Count);
             Assert.Throws<ElementDoesNotExistException>(() => structure.ConnectElements("cluster", "missing"));
         }
     }
