@@ -212,10 +212,10 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
             m_CycleFilteringEnable = new Parameter("CycleFilteringEnable", typeof(bool), false, false, m_SendMessage);
             m_ParametersCollection.Add(m_CycleFilteringEnable.Id, m_CycleFilteringEnable);
 
-            m_CycleCountValue = new Parameter("CycleCountValue", typeof(uint), 0, false, m_SendMessage);
+            m_CycleCountValue = new Parameter("CycleCountValue", typeof(uint), 0u, false, m_SendMessage);
             m_ParametersCollection.Add(m_CycleCountValue.Id, m_CycleCountValue);
 
-            m_CycleCountMask = new Parameter("CycleCountMask", typeof(uint), 0, false, m_SendMessage);
+            m_CycleCountMask = new Parameter("CycleCountMask", typeof(uint), 0u, false, m_SendMessage);
             m_ParametersCollection.Add(m_CycleCountMask.Id, m_CycleCountMask);
 
             m_BufferInterruptEnable = new Parameter("BufferInterruptEnable", typeof(bool), false, false, m_SendMessage);
@@ -224,10 +224,10 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
             m_FrameContents = new Parameter("FrameContents", typeof(EFrameContentType), EFrameContentType.NULLFrame, false, m_SendMessage);
             m_ParametersCollection.Add(m_FrameContents.Id, m_FrameContents);
            
-            m_SlotId = new Parameter("SlotId", typeof(uint), 0, false, m_SendMessage);
+            m_SlotId = new Parameter("SlotId", typeof(uint), 0u, false, m_SendMessage);
             m_ParametersCollection.Add(m_SlotId.Id, m_SlotId);
 
-            m_PayloadLength = new Parameter("PayloadLength", typeof(uint), 0, false, m_SendMessage);
+            m_PayloadLength = new Parameter("PayloadLength", typeof(uint), 0u, false, m_SendMessage);
             m_ParametersCollection.Add(m_PayloadLength.Id, m_PayloadLength);
 
             m_BufferTransmissionMode = new Parameter("BufferTransmissionMode", typeof(EBufferTransmissionMode), EBufferTransmissionMode.Continuous, false, m_SendMessage);

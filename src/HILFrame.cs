@@ -268,7 +268,7 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
             CreateParameter(out m_IsTXPayloadLengthManipulable, "IsTXPayloadLengthManipulable", typeof(Boolean), null, false);
             // UserDefinedId defaults to 0, and that default is kept when the stream holds no value
             // for it.
-            CreateParameter(out m_UserDefinedId, "UserDefinedId", typeof(UInt32), 0, true);
+            CreateParameter(out m_UserDefinedId, "UserDefinedId", typeof(UInt32), 0u, true);
             CreateParameter(out m_IgnoreUpdateBit, "IgnoreUpdateBit", typeof(Boolean), null, false);
             CreateParameter(out m_MaxNumberOfSLRawDataBytes, "MaxNumberOfSLRawDataBytes", typeof(UInt32), null, false);
             // The parameter names "InitSLModelStartHWEnable" and "InitSLModelStartSWEnable" differ

@@ -103,7 +103,7 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
 																  true, m_SendMessage);
 			m_ParametersCollection.Add(m_StartupSyncMode.Id, m_StartupSyncMode);
 
-			m_MaxCycleCounterValue = new Parameter("MaxCycleCounterValue", typeof(uint), 0,
+			m_MaxCycleCounterValue = new Parameter("MaxCycleCounterValue", typeof(uint), 0u,
 																  true, m_SendMessage);
 			m_ParametersCollection.Add(m_MaxCycleCounterValue.Id, m_MaxCycleCounterValue);
 

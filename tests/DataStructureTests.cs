@@ -55,12 +55,14 @@ namespace torneTec.FlexRayMM.FlexRayDataModel.Tests
             IElement task = structure.GetElement("task");
             structure.CreateElement("ecu", EElementType.ECU);
             IElement ecu = structure.GetElement("ecu");
+            structure.CreateElement("buffer", EElementType.HILCCBuffer);
 
             Assert.False(ecu.GetParameter("ResponseAddress").Configured);
             Assert.True(root.GetParameter("TXSlotSafetyMarginFactor").Configured);
             Assert.Equal(1.5, root.GetParameter("TXSlotSafetyMarginFactor").Value);
             Assert.Equal(0.5, root.GetParameter("RXSlotSafetyMarginFactor").Value);
             Assert.Equal(1, task.GetParameter("CycleRepetition").Value);
+            Assert.Equal(0u, structure.GetElement("buffer").GetParameter("SlotId").Value);
             Assert.Equal("", task.ShortName);
 
             task.GetParameter("ShortName").Value = "Task 1";
