@@ -139,11 +139,8 @@ namespace torneTec.FlexRayMM.FlexRayDataModel.Tests
                     if (parameter.Type != typeof(IElement))
                     {
                         IParameter loadedParameter = copy.GetParameter(parameter.Id);
-                        // A default written as another number type comes back as the declared one.
-                        object expected = parameter.Value != null && parameter.Type.IsPrimitive
-                            ? Convert.ChangeType(parameter.Value, parameter.Type) : parameter.Value;
-                        Assert.True(expected?.GetType() == loadedParameter.Value?.GetType(), element.Id + "." + parameter.Id + ": " + loadedParameter.Value?.GetType());
-                        Assert.Equal(expected, loadedParameter.Value);
+                        Assert.True(parameter.Value?.GetType() == loadedParameter.Value?.GetType(), element.Id + "." + parameter.Id + ": " + loadedParameter.Value?.GetType());
+                        Assert.Equal(parameter.Value, loadedParameter.Value);
                         Assert.True(parameter.Configurable == loadedParameter.Configurable, element.Id + "." + parameter.Id + " configurable");
                     }
                 }
