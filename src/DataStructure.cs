@@ -433,7 +433,7 @@ namespace torneTec.FlexRayMM.FlexRayDataModel {
             }
 
             // The root is not protected here; only Clear skips it.
-            IElementSuperUser deleteElementAsFlexRay =
+            IElementSuperUser elementToDelete =
                 (IElementSuperUser)m_ElementCollection[elementId];
 
             // scoping parent and child structures to prevent inconsistent dictionaries
@@ -444,13 +444,13 @@ namespace torneTec.FlexRayMM.FlexRayDataModel {
                 // The children are copied into a list first because UnregisterChild changes the
                 // Children dictionary, and changing a dictionary while enumerating it throws
                 // InvalidOperationException.
-                foreach (IElementSuperUser child in ((Element)deleteElementAsFlexRay).Children.Values) {
+                foreach (IElementSuperUser child in elementToDelete.Children.Values) {
                     deleteChildren.Add(child);
                 }
                 // Only the links are cut here; the child elements themselves stay in the
                 // collection and must be deleted by id if wanted.
                 foreach (IElementSuperUser child in deleteChildren) {
-                    deleteElementAsFlexRay.UnregisterChild(child);
+                    elementToDelete.UnregisterChild(child);
                 }
 
                 // delete from each parent, recusivelty
@@ -458,13 +458,13 @@ namespace torneTec.FlexRayMM.FlexRayDataModel {
                 IList<IElementSuperUser> deleteParents = new List<IElementSuperUser>();
                 // The same copy-then-iterate rule applies to Parents, which each parent's
                 // UnregisterChild changes.
-                foreach (IElementSuperUser parent in ((Element)deleteElementAsFlexRay).Parents.Values) {
+                foreach (IElementSuperUser parent in elementToDelete.Parents.Values) {
                     deleteParents.Add(parent);
                 }
                 foreach (IElementSuperUser parent in deleteParents) {
                     // Unlinking is done through each parent, since the parent is the side that
                     // registers and unregisters children.
-                    parent.UnregisterChild(deleteElementAsFlexRay);
+                    parent.UnregisterChild(elementToDelete);
                 }
 
                 // finally delete itself

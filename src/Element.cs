@@ -87,7 +87,7 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
 				// deserialize m_ShortNameRW
 				if (m_DeserializedParametes.TryGetValue("m_ShortNameRW", out value) && (value != null))
 				{
-					((Parameter)m_ShortName).Configurable = Convert.ToBoolean(value, provider);
+					m_ShortName.Configurable = Convert.ToBoolean(value, provider);
 				}
 
 				// deserialize m_Type

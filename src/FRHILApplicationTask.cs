@@ -54,7 +54,7 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
             }
             if (m_DeserializedParametes.TryGetValue("m_OffsetRW", out obj) && obj != null)
             {
-                ((Parameter)m_Offset).Configurable = Convert.ToBoolean(obj, provider);
+                m_Offset.Configurable = Convert.ToBoolean(obj, provider);
             }
 
             if (m_DeserializedParametes.TryGetValue("m_BaseCycle", out obj) && obj != null)
@@ -63,7 +63,7 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
             }
             if (m_DeserializedParametes.TryGetValue("m_BaseCycleRW", out obj) && obj != null)
             {
-                ((Parameter)m_BaseCycle).Configurable = Convert.ToBoolean(obj, provider);
+                m_BaseCycle.Configurable = Convert.ToBoolean(obj, provider);
             }
 
             if (m_DeserializedParametes.TryGetValue("m_CycleRepetition", out obj) && obj != null)
@@ -72,7 +72,7 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
             }
             if (m_DeserializedParametes.TryGetValue("m_CycleRepetitionRW", out obj) && obj != null)
             {
-                ((Parameter)m_CycleRepetition).Configurable = Convert.ToBoolean(obj, provider);
+                m_CycleRepetition.Configurable = Convert.ToBoolean(obj, provider);
             }
 
             if (m_DeserializedParametes.TryGetValue("m_WCET", out obj) && obj != null)
@@ -81,7 +81,7 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
             }
             if (m_DeserializedParametes.TryGetValue("m_WCETRW", out obj) && obj != null)
             {
-                ((Parameter)m_WCET).Configurable = Convert.ToBoolean(obj, provider);
+                m_WCET.Configurable = Convert.ToBoolean(obj, provider);
             }
 
             // No RW flag is saved for WCETAdjustmentFactor or CCode, so after loading their

@@ -130,7 +130,7 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
 
                 if (m_DeserializedParametes.TryGetValue("m_FlexRayKeyFrameType", out deserializedValue) && deserializedValue != null)
                 {
-                    ((Parameter)m_FlexRayKeyFrameType).Value = (EFlexRayKeySlotType)deserializedValue;
+                    m_FlexRayKeyFrameType.Value = (EFlexRayKeySlotType)deserializedValue;
                 }
 
                 // Keys ending in "RW" hold the parameter's Configurable flag, not its value. They
@@ -138,44 +138,44 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
                 // CreateParameters.
                 if (m_DeserializedParametes.TryGetValue("m_FlexRayKeyFrameTypeRW", out deserializedValue) && deserializedValue != null)
                 {
-                    ((Parameter)m_FlexRayKeyFrameType).Configurable = Convert.ToBoolean(deserializedValue, iFormatProvider);
+                    m_FlexRayKeyFrameType.Configurable = Convert.ToBoolean(deserializedValue, iFormatProvider);
                 }
 
                 if (m_DeserializedParametes.TryGetValue("m_FillBit", out deserializedValue) && deserializedValue != null)
                 {
-                    ((Parameter)m_FillBit).Value = Convert.ToBoolean(deserializedValue, iFormatProvider);
+                    m_FillBit.Value = Convert.ToBoolean(deserializedValue, iFormatProvider);
                 }
 
                 if (m_DeserializedParametes.TryGetValue("m_TXCRCAlgorithmId", out deserializedValue) && deserializedValue != null)
                 {
-                    ((Parameter)m_TXCRCAlgorithmId).Value = Convert.ToInt32(deserializedValue, iFormatProvider);
+                    m_TXCRCAlgorithmId.Value = Convert.ToInt32(deserializedValue, iFormatProvider);
                 }
 
                 if (m_DeserializedParametes.TryGetValue("m_TXCRCAlgorithmIdRW", out deserializedValue) && deserializedValue != null)
                 {
-                    ((Parameter)m_TXCRCAlgorithmId).Configurable = Convert.ToBoolean(deserializedValue, iFormatProvider);
+                    m_TXCRCAlgorithmId.Configurable = Convert.ToBoolean(deserializedValue, iFormatProvider);
                 }
 
                 DeserializeBooleanWithAccessInfo(ref m_TXCRCCalculationEnabled, "m_TXCRCCalculationEnabled");
 
                 if (m_DeserializedParametes.TryGetValue("m_RXCRCAlgorithmId", out deserializedValue) && deserializedValue != null)
                 {
-                    ((Parameter)m_RXCRCAlgorithmId).Value = Convert.ToInt32(deserializedValue, iFormatProvider);
+                    m_RXCRCAlgorithmId.Value = Convert.ToInt32(deserializedValue, iFormatProvider);
                 }
 
                 if (m_DeserializedParametes.TryGetValue("m_RXCRCAlgorithmIdRW", out deserializedValue) && deserializedValue != null)
                 {
-                    ((Parameter)m_RXCRCAlgorithmId).Configurable = Convert.ToBoolean(deserializedValue, iFormatProvider);
+                    m_RXCRCAlgorithmId.Configurable = Convert.ToBoolean(deserializedValue, iFormatProvider);
                 }
 
                 if (m_DeserializedParametes.TryGetValue("m_RXCRCCalculationEnabled", out deserializedValue) && deserializedValue != null)
                 {
-                    ((Parameter)m_RXCRCCalculationEnabled).Value = Convert.ToBoolean(deserializedValue, iFormatProvider);
+                    m_RXCRCCalculationEnabled.Value = Convert.ToBoolean(deserializedValue, iFormatProvider);
                 }
 
                 if (m_DeserializedParametes.TryGetValue("m_RXCRCCalculationEnabledRW", out deserializedValue) && deserializedValue != null)
                 {
-                    ((Parameter)m_RXCRCCalculationEnabled).Configurable = Convert.ToBoolean(deserializedValue, iFormatProvider);
+                    m_RXCRCCalculationEnabled.Configurable = Convert.ToBoolean(deserializedValue, iFormatProvider);
                 }
 
                 DeserializeBooleanWithAccessInfo(ref m_TXRawDataSLGeneration, "m_TXRawDataSLGeneration");
@@ -207,7 +207,7 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
 
                 if (m_DeserializedParametes.TryGetValue("m_MaxNumberOfSLRawDataBytesRW", out deserializedValue) && deserializedValue != null)
                 {
-                    ((Parameter)m_MaxNumberOfSLRawDataBytes).Configurable = Convert.ToBoolean(deserializedValue, iFormatProvider);
+                    m_MaxNumberOfSLRawDataBytes.Configurable = Convert.ToBoolean(deserializedValue, iFormatProvider);
                 }
 
                 DeserializeBooleanWithAccessInfo(ref m_InitSLModelHWEnable, "m_InitSLModelHWEnable");

@@ -143,24 +143,24 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
                 }
                 if (m_DeserializedParametes.TryGetValue("m_FlexRayKeyFrameType", out val) && val != null)
                 {
-                    ((Parameter)m_FlexRayKeyFrameType).Value = (EFlexRayKeySlotType)val;
+                    m_FlexRayKeyFrameType.Value = (EFlexRayKeySlotType)val;
                 }
                 // The "RW" keys hold the Configurable flag of a parameter, not its value. They are
                 // read separately so the flag can be restored even when no value was stored.
                 if (m_DeserializedParametes.TryGetValue("m_FlexRayKeyFrameTypeRW", out val) && val != null)
                 {
-                    ((Parameter)m_FlexRayKeyFrameType).Configurable = Convert.ToBoolean(val, provider);
+                    m_FlexRayKeyFrameType.Configurable = Convert.ToBoolean(val, provider);
                 }
                 DeserializeBoolean(ref m_FillBit, "m_FillBit");
                 // The software and hardware disable flags are nullable booleans. They change from
                 // their null default only when a non-null stored value is present.
                 if (m_DeserializedParametes.TryGetValue("m_IsSWDisableable", out val) && val != null)
                 {
-                    ((Parameter)m_IsSWDisableable).Value = Convert.ToBoolean(val, provider);
+                    m_IsSWDisableable.Value = Convert.ToBoolean(val, provider);
                 }
                 if (m_DeserializedParametes.TryGetValue("m_IsHWDisableable", out val) && val != null)
                 {
-                    ((Parameter)m_IsHWDisableable).Value = Convert.ToBoolean(val, provider);
+                    m_IsHWDisableable.Value = Convert.ToBoolean(val, provider);
                 }
                 // The RX value and its Configurable flag are restored independently; either may be
                 // missing.
@@ -170,7 +170,7 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
                 }
                 if (m_DeserializedParametes.TryGetValue("m_IsRXPayloadLengthManipulableRW", out val) && val != null)
                 {
-                    ((Parameter)m_IsRXPayloadLengthManipulable).Configurable = Convert.ToBoolean(val, provider);
+                    m_IsRXPayloadLengthManipulable.Configurable = Convert.ToBoolean(val, provider);
                 }
                 // The TX value and its Configurable flag are restored the same way as the RX pair
                 // above.
@@ -180,7 +180,7 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
                 }
                 if (m_DeserializedParametes.TryGetValue("m_IsTXPayloadLengthManipulableRW", out val) && val != null)
                 {
-                    ((Parameter)m_IsTXPayloadLengthManipulable).Configurable = Convert.ToBoolean(val, provider);
+                    m_IsTXPayloadLengthManipulable.Configurable = Convert.ToBoolean(val, provider);
                 }
             }
             catch

@@ -41,7 +41,6 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
       m_Value = value;
       m_Min = min;
       m_Max = max;
-      m_Value = value;
     }
 
     #region IParameter Members
