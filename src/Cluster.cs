@@ -311,7 +311,7 @@ using torneTec.FlexRayMM.MessageManager.Interfaces;
                 // A fixed culture keeps numbers culture-independent between saving and loading. A
                 // stored "0.5" then converts the same way on a machine whose own culture writes
                 // decimals as "0,5".
-                IFormatProvider invarCult = CultureInfo.GetCultureInfo("en-US");
+                IFormatProvider provider = CultureInfo.GetCultureInfo("en-US");
 
                 // A key that is missing or holds null leaves the parameter at the default set by
                 // CreateParameters, so older files without a key still load. The same rule applies
@@ -319,22 +319,22 @@ using torneTec.FlexRayMM.MessageManager.Interfaces;
                 if (m_DeserializedParametes.TryGetValue("m_LongNameEn", out value) &&
                     value != null)
                 {
-                    m_LongNameEn.Value = Convert.ToString(value, invarCult);
+                    m_LongNameEn.Value = Convert.ToString(value, provider);
                 }
                 if (m_DeserializedParametes.TryGetValue("m_LongNameDe", out value) &&
                     value != null)
                 {
-                    m_LongNameDe.Value = Convert.ToString(value, invarCult);
+                    m_LongNameDe.Value = Convert.ToString(value, provider);
                 }
                 if (m_DeserializedParametes.TryGetValue("m_DescriptionEn", out value) &&
                     value != null)
                 {
-                    m_DescriptionEn.Value = Convert.ToString(value, invarCult);
+                    m_DescriptionEn.Value = Convert.ToString(value, provider);
                 }
                 if (m_DeserializedParametes.TryGetValue("m_DescriptionDe", out value) &&
                     value != null)
                 {
-                    m_DescriptionDe.Value = Convert.ToString(value, invarCult);
+                    m_DescriptionDe.Value = Convert.ToString(value, provider);
                 }
                 // Unlike the other parameters, a stored null is mapped to NONE and never left as
                 // null. A missing key also ends at NONE, because that is the default
@@ -358,33 +358,33 @@ using torneTec.FlexRayMM.MessageManager.Interfaces;
                 {
                     // A double read here must have been saved with the same formatting rules,
                     // which the fixed culture above provides.
-                    m_gdBit.Value = Convert.ToDouble(value, invarCult);
+                    m_gdBit.Value = Convert.ToDouble(value, provider);
                 }
                 if (m_DeserializedParametes.TryGetValue("m_Speed", out value) && value != null)
                 {
-                    m_Speed.Value = Convert.ToDouble(value, invarCult);
+                    m_Speed.Value = Convert.ToDouble(value, provider);
                 }
                 if (m_DeserializedParametes.TryGetValue("m_NumberOfStaticCycles", out value) && value != null)
                 {
                     // Convert.ToInt32 accepts only values from int.MinValue to int.MaxValue. A
                     // larger stored number makes the whole restore fail.
-                    m_NumberOfStaticCycles.Value = Convert.ToInt32(value, invarCult);
+                    m_NumberOfStaticCycles.Value = Convert.ToInt32(value, provider);
                 }
                 if (m_DeserializedParametes.TryGetValue("m_StaticPartLength", out value) && value != null)
                 {
-                    m_StaticPartLength.Value = Convert.ToDouble(value, invarCult);
+                    m_StaticPartLength.Value = Convert.ToDouble(value, provider);
                 }
                 if (m_DeserializedParametes.TryGetValue("m_NumberOfDynamicCycles", out value) && value != null)
                 {
-                    m_NumberOfDynamicCycles.Value = Convert.ToInt32(value, invarCult);
+                    m_NumberOfDynamicCycles.Value = Convert.ToInt32(value, provider);
                 }
                 if (m_DeserializedParametes.TryGetValue("m_DynamicPartLength", out value) && value != null)
                 {
-                    m_DynamicPartLength.Value = Convert.ToDouble(value, invarCult);
+                    m_DynamicPartLength.Value = Convert.ToDouble(value, provider);
                 }
                 if (m_DeserializedParametes.TryGetValue("m_gdMacrotick", out value) && value != null)
                 {
-                    m_gdMacrotick.Value = Convert.ToDouble(value, invarCult);
+                    m_gdMacrotick.Value = Convert.ToDouble(value, provider);
                 }
                 if (m_DeserializedParametes.TryGetValue("m_gColdStartAttempts", out value) && value != null)
                 {
@@ -392,143 +392,143 @@ using torneTec.FlexRayMM.MessageManager.Interfaces;
                     // above uint.MaxValue, for example -1 or 4294967296. Any such value aborts the
                     // whole restore through the catch below, and the same holds for every uint
                     // parameter that follows.
-                    m_gColdStartAttempts.Value = Convert.ToUInt32(value, invarCult);
+                    m_gColdStartAttempts.Value = Convert.ToUInt32(value, provider);
                 }
                 if (m_DeserializedParametes.TryGetValue("m_gdActionPointOffset", out value) && value != null)
                 {
-                    m_gdActionPointOffset.Value = Convert.ToUInt32(value, invarCult);
+                    m_gdActionPointOffset.Value = Convert.ToUInt32(value, provider);
                 }
                 if (m_DeserializedParametes.TryGetValue("m_gdDynamicSlotIdlePhase", out value) && value != null)
                 {
-                    m_gdDynamicSlotIdlePhase.Value = Convert.ToUInt32(value, invarCult);
+                    m_gdDynamicSlotIdlePhase.Value = Convert.ToUInt32(value, provider);
                 }
                 if (m_DeserializedParametes.TryGetValue("m_gdMinislot", out value) && value != null)
                 {
-                    m_gdMinislot.Value = Convert.ToUInt32(value, invarCult);
+                    m_gdMinislot.Value = Convert.ToUInt32(value, provider);
                 }
                 if (m_DeserializedParametes.TryGetValue("m_gNumberOfMinislots", out value) && value != null)
                 {
-                    m_gNumberOfMinislots.Value = Convert.ToUInt32(value, invarCult);
+                    m_gNumberOfMinislots.Value = Convert.ToUInt32(value, provider);
                 }
                 if (m_DeserializedParametes.TryGetValue("m_gdMinislotActionPointOffset", out value) && value != null)
                 {
-                    m_gdMinislotActionPointOffset.Value = Convert.ToUInt32(value, invarCult);
+                    m_gdMinislotActionPointOffset.Value = Convert.ToUInt32(value, provider);
                 }
                 if (m_DeserializedParametes.TryGetValue("m_gdNIT", out value) && value != null)
                 {
-                    m_gdNIT.Value = Convert.ToUInt32(value, invarCult);
+                    m_gdNIT.Value = Convert.ToUInt32(value, provider);
                 }
                 if (m_DeserializedParametes.TryGetValue("m_gdStaticSlot", out value) && value != null)
                 {
-                    m_gdStaticSlot.Value = Convert.ToUInt32(value, invarCult);
+                    m_gdStaticSlot.Value = Convert.ToUInt32(value, provider);
                 }
                 if (m_DeserializedParametes.TryGetValue("m_gdSymbolWindow", out value) && value != null)
                 {
-                    m_gdSymbolWindow.Value = Convert.ToUInt32(value, invarCult);
+                    m_gdSymbolWindow.Value = Convert.ToUInt32(value, provider);
                 }
                 if (m_DeserializedParametes.TryGetValue("m_gdTSSTransmitter", out value) && value != null)
                 {
-                    m_gdTSSTransmitter.Value = Convert.ToUInt32(value, invarCult);
+                    m_gdTSSTransmitter.Value = Convert.ToUInt32(value, provider);
                 }
                 if (m_DeserializedParametes.TryGetValue("m_gdWakeupSymbolTxIdle", out value) && value != null)
                 {
-                    m_gdWakeupSymbolTxIdle.Value = Convert.ToUInt32(value, invarCult);
+                    m_gdWakeupSymbolTxIdle.Value = Convert.ToUInt32(value, provider);
                 }
                 if (m_DeserializedParametes.TryGetValue("m_gdWakeupSymbolTxLow", out value) && value != null)
                 {
-                    m_gdWakeupSymbolTxLow.Value = Convert.ToUInt32(value, invarCult);
+                    m_gdWakeupSymbolTxLow.Value = Convert.ToUInt32(value, provider);
                 }
                 if (m_DeserializedParametes.TryGetValue("m_gdWakeupSymbolRxIdle", out value) && value != null)
                 {
-                    m_gdWakeupSymbolRxIdle.Value = Convert.ToUInt32(value, invarCult);
+                    m_gdWakeupSymbolRxIdle.Value = Convert.ToUInt32(value, provider);
                 }
                 if (m_DeserializedParametes.TryGetValue("m_gdWakeupSymbolRxLow", out value) && value != null)
                 {
-                    m_gdWakeupSymbolRxLow.Value = Convert.ToUInt32(value, invarCult);
+                    m_gdWakeupSymbolRxLow.Value = Convert.ToUInt32(value, provider);
                 }
                 if (m_DeserializedParametes.TryGetValue("m_gdWakeupSymbolRxWindow", out value) && value != null)
                 {
-                    m_gdWakeupSymbolRxWindow.Value = Convert.ToUInt32(value, invarCult);
+                    m_gdWakeupSymbolRxWindow.Value = Convert.ToUInt32(value, provider);
                 }
                 if (m_DeserializedParametes.TryGetValue("m_gdCASRxLowMax", out value) && value != null)
                 {
-                    m_gdCASRxLowMax.Value = Convert.ToUInt32(value, invarCult);
+                    m_gdCASRxLowMax.Value = Convert.ToUInt32(value, provider);
                 }
                 if (m_DeserializedParametes.TryGetValue("m_gMacroPerCycle", out value) && value != null)
                 {
-                    m_gMacroPerCycle.Value = Convert.ToUInt32(value, invarCult);
+                    m_gMacroPerCycle.Value = Convert.ToUInt32(value, provider);
                 }
                 if (m_DeserializedParametes.TryGetValue("m_gMaxWithoutClockCorrectionPassive", out value) && value != null)
                 {
-                    m_gMaxWithoutClockCorrectionPassive.Value = Convert.ToUInt32(value, invarCult);
+                    m_gMaxWithoutClockCorrectionPassive.Value = Convert.ToUInt32(value, provider);
                 }
                 if (m_DeserializedParametes.TryGetValue("m_gMaxWithoutClockCorrectionFatal", out value) && value != null)
                 {
-                    m_gMaxWithoutClockCorrectionFatal.Value = Convert.ToUInt32(value, invarCult);
+                    m_gMaxWithoutClockCorrectionFatal.Value = Convert.ToUInt32(value, provider);
                 }
                 if (m_DeserializedParametes.TryGetValue("m_gNetworkManagementVectorLength", out value) && value != null)
                 {
-                    m_gNetworkManagementVectorLength.Value = Convert.ToUInt32(value, invarCult);
+                    m_gNetworkManagementVectorLength.Value = Convert.ToUInt32(value, provider);
                 }
                 if (m_DeserializedParametes.TryGetValue("m_gNumberOfStaticSlots", out value) && value != null)
                 {
-                    m_gNumberOfStaticSlots.Value = Convert.ToUInt32(value, invarCult);
+                    m_gNumberOfStaticSlots.Value = Convert.ToUInt32(value, provider);
                 }
                 if (m_DeserializedParametes.TryGetValue("m_gOffsetCorrectionStart", out value) && value != null)
                 {
-                    m_gOffsetCorrectionStart.Value = Convert.ToUInt32(value, invarCult);
+                    m_gOffsetCorrectionStart.Value = Convert.ToUInt32(value, provider);
                 }
                 if (m_DeserializedParametes.TryGetValue("m_gPayloadLengthStatic", out value) && value != null)
                 {
-                    m_gPayloadLengthStatic.Value = Convert.ToUInt32(value, invarCult);
+                    m_gPayloadLengthStatic.Value = Convert.ToUInt32(value, provider);
                 }
                 if (m_DeserializedParametes.TryGetValue("m_gSyncNodeMax", out value) && value != null)
                 {
-                    m_gSyncNodeMax.Value = Convert.ToUInt32(value, invarCult);
+                    m_gSyncNodeMax.Value = Convert.ToUInt32(value, provider);
                 }
                 if (m_DeserializedParametes.TryGetValue("m_gMaxPayloadLengthDynamic", out value) && value != null)
                 {
-                    m_gMaxPayloadLengthDynamic.Value = Convert.ToUInt32(value, invarCult);
+                    m_gMaxPayloadLengthDynamic.Value = Convert.ToUInt32(value, provider);
                 }
                 if (m_DeserializedParametes.TryGetValue("m_PhysicalLayer", out value) && value != null)
                 {
-                    m_PhysicalLayer.Value = Convert.ToString(value, invarCult);
+                    m_PhysicalLayer.Value = Convert.ToString(value, provider);
                 }
                 if (m_DeserializedParametes.TryGetValue("m_SingleChannelCRCSelection", out value) && value != null)
                 {
-                    m_SingleChannelCRCSelection.Value = Convert.ToString(value, invarCult);
+                    m_SingleChannelCRCSelection.Value = Convert.ToString(value, provider);
                 }
                 if (m_DeserializedParametes.TryGetValue("m_gListenNoise", out value) && value != null)
                 {
-                    m_gListenNoise.Value = Convert.ToUInt32(value, invarCult);
+                    m_gListenNoise.Value = Convert.ToUInt32(value, provider);
                 }
                 if (m_DeserializedParametes.TryGetValue("m_NumberOfCycles", out value) && value != null)
                 {
-                    m_NumberOfCycles.Value = Convert.ToInt32(value, invarCult);
+                    m_NumberOfCycles.Value = Convert.ToInt32(value, provider);
                 }
                 if (m_DeserializedParametes.TryGetValue("m_gdCycle", out value) && value != null)
                 {
-                    m_gdCycle.Value = Convert.ToDouble(value, invarCult);
+                    m_gdCycle.Value = Convert.ToDouble(value, provider);
                 }
                 if (m_DeserializedParametes.TryGetValue("m_gMacroInitialOffset", out value) && value != null)
                 {
-                    m_gMacroInitialOffset.Value = Convert.ToUInt32(value, invarCult);
+                    m_gMacroInitialOffset.Value = Convert.ToUInt32(value, provider);
                 }
                 if (m_DeserializedParametes.TryGetValue("m_gdSampleClockPeriod", out value) && value != null)
                 {
-                    m_gdSampleClockPeriod.Value = Convert.ToDouble(value, invarCult);
+                    m_gdSampleClockPeriod.Value = Convert.ToDouble(value, provider);
                 }
                 if (m_DeserializedParametes.TryGetValue("m_XCPMasterNodeId", out value) && value != null)
                 {
-                    m_XCPMasterNodeId.Value = Convert.ToString(value, invarCult);
+                    m_XCPMasterNodeId.Value = Convert.ToString(value, provider);
                 }
                 if (m_DeserializedParametes.TryGetValue("m_Physical", out value) && value != null)
                 {
-                    m_Physical.Value = Convert.ToString(value, invarCult);
+                    m_Physical.Value = Convert.ToString(value, provider);
                 }
                 if (m_DeserializedParametes.TryGetValue("m_PhysicalVersion", out value) && value != null)
                 {
-                    m_PhysicalVersion.Value = Convert.ToString(value, invarCult);
+                    m_PhysicalVersion.Value = Convert.ToString(value, provider);
                 }
             }
             catch

@@ -96,7 +96,7 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
                 CreateParameters();
                 // Numbers and strings are converted with a fixed culture so saved values read back
                 // the same on any machine.
-                IFormatProvider invariant = CultureInfo.GetCultureInfo("en-US");
+                IFormatProvider provider = CultureInfo.GetCultureInfo("en-US");
                 
                 if (m_DeserializedParametes.TryGetValue("m_BufferDirection", out deserializedValue) && deserializedValue != null)
                 {
@@ -113,11 +113,11 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
                 {
                     // BufferNumber has no default, so after a load it stays null unless the saved
                     // data held a value.
-                    m_BufferNumber.Value = Convert.ToUInt32(deserializedValue, invariant);
+                    m_BufferNumber.Value = Convert.ToUInt32(deserializedValue, provider);
                 }
                 if (m_DeserializedParametes.TryGetValue("m_Channel", out deserializedValue) && deserializedValue != null)
                 {
-                    m_Channel.Value = Convert.ToString(deserializedValue, invariant);
+                    m_Channel.Value = Convert.ToString(deserializedValue, provider);
                 }
                 if (m_DeserializedParametes.TryGetValue("m_BufferingType", out deserializedValue) && deserializedValue != null)
                 {
@@ -125,19 +125,19 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
                 }
                 if (m_DeserializedParametes.TryGetValue("m_CycleFilteringEnable", out deserializedValue) && deserializedValue != null)
                 {
-                    m_CycleFilteringEnable.Value = Convert.ToBoolean(deserializedValue, invariant);
+                    m_CycleFilteringEnable.Value = Convert.ToBoolean(deserializedValue, provider);
                 }
                 if (m_DeserializedParametes.TryGetValue("m_CycleCountValue", out deserializedValue) && deserializedValue != null)
                 {
-                    m_CycleCountValue.Value = Convert.ToUInt32(deserializedValue, invariant);
+                    m_CycleCountValue.Value = Convert.ToUInt32(deserializedValue, provider);
                 }
                 if (m_DeserializedParametes.TryGetValue("m_CycleCountMask", out deserializedValue) && deserializedValue != null)
                 {
-                    m_CycleCountMask.Value = Convert.ToUInt32(deserializedValue, invariant);
+                    m_CycleCountMask.Value = Convert.ToUInt32(deserializedValue, provider);
                 }
                 if (m_DeserializedParametes.TryGetValue("m_BufferInterruptEnable", out deserializedValue) && deserializedValue != null)
                 {
-                    m_BufferInterruptEnable.Value = Convert.ToBoolean(deserializedValue, invariant);
+                    m_BufferInterruptEnable.Value = Convert.ToBoolean(deserializedValue, provider);
                 }
                 if (m_DeserializedParametes.TryGetValue("m_FrameContents", out deserializedValue) && deserializedValue != null)
                 {
@@ -145,11 +145,11 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
                 }
                 if (m_DeserializedParametes.TryGetValue("m_SlotId", out deserializedValue) && deserializedValue != null)
                 {
-                    m_SlotId.Value = Convert.ToUInt32(deserializedValue, invariant);
+                    m_SlotId.Value = Convert.ToUInt32(deserializedValue, provider);
                 }
                 if (m_DeserializedParametes.TryGetValue("m_PayloadLength", out deserializedValue) && deserializedValue != null)
                 {
-                    m_PayloadLength.Value = Convert.ToUInt32(deserializedValue, invariant);
+                    m_PayloadLength.Value = Convert.ToUInt32(deserializedValue, provider);
                 }
                 if (m_DeserializedParametes.TryGetValue("m_BufferTransmissionMode", out deserializedValue) && deserializedValue != null)
                 {

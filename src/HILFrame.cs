@@ -107,12 +107,12 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
                 CreateParameters();
                 // The culture is fixed to en-US so that Convert calls parse the stored values the
                 // same way on every machine, whatever the local culture is.
-                IFormatProvider iFormatProvider = System.Globalization.CultureInfo.GetCultureInfo("en-US");
+                IFormatProvider provider = System.Globalization.CultureInfo.GetCultureInfo("en-US");
 
                 // parameters
                 if (m_DeserializedParametes.TryGetValue("m_ECUFrameId", out deserializedValue) && deserializedValue != null)
                 {
-                    m_ECUFrameId.Value = Convert.ToString(deserializedValue, iFormatProvider);
+                    m_ECUFrameId.Value = Convert.ToString(deserializedValue, provider);
                 }
 
                 if (m_DeserializedParametes.TryGetValue("m_TransmissionMode", out deserializedValue) && deserializedValue != null)
@@ -138,44 +138,44 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
                 // CreateParameters.
                 if (m_DeserializedParametes.TryGetValue("m_FlexRayKeyFrameTypeRW", out deserializedValue) && deserializedValue != null)
                 {
-                    m_FlexRayKeyFrameType.Configurable = Convert.ToBoolean(deserializedValue, iFormatProvider);
+                    m_FlexRayKeyFrameType.Configurable = Convert.ToBoolean(deserializedValue, provider);
                 }
 
                 if (m_DeserializedParametes.TryGetValue("m_FillBit", out deserializedValue) && deserializedValue != null)
                 {
-                    m_FillBit.Value = Convert.ToBoolean(deserializedValue, iFormatProvider);
+                    m_FillBit.Value = Convert.ToBoolean(deserializedValue, provider);
                 }
 
                 if (m_DeserializedParametes.TryGetValue("m_TXCRCAlgorithmId", out deserializedValue) && deserializedValue != null)
                 {
-                    m_TXCRCAlgorithmId.Value = Convert.ToInt32(deserializedValue, iFormatProvider);
+                    m_TXCRCAlgorithmId.Value = Convert.ToInt32(deserializedValue, provider);
                 }
 
                 if (m_DeserializedParametes.TryGetValue("m_TXCRCAlgorithmIdRW", out deserializedValue) && deserializedValue != null)
                 {
-                    m_TXCRCAlgorithmId.Configurable = Convert.ToBoolean(deserializedValue, iFormatProvider);
+                    m_TXCRCAlgorithmId.Configurable = Convert.ToBoolean(deserializedValue, provider);
                 }
 
                 DeserializeBooleanWithAccessInfo(ref m_TXCRCCalculationEnabled, "m_TXCRCCalculationEnabled");
 
                 if (m_DeserializedParametes.TryGetValue("m_RXCRCAlgorithmId", out deserializedValue) && deserializedValue != null)
                 {
-                    m_RXCRCAlgorithmId.Value = Convert.ToInt32(deserializedValue, iFormatProvider);
+                    m_RXCRCAlgorithmId.Value = Convert.ToInt32(deserializedValue, provider);
                 }
 
                 if (m_DeserializedParametes.TryGetValue("m_RXCRCAlgorithmIdRW", out deserializedValue) && deserializedValue != null)
                 {
-                    m_RXCRCAlgorithmId.Configurable = Convert.ToBoolean(deserializedValue, iFormatProvider);
+                    m_RXCRCAlgorithmId.Configurable = Convert.ToBoolean(deserializedValue, provider);
                 }
 
                 if (m_DeserializedParametes.TryGetValue("m_RXCRCCalculationEnabled", out deserializedValue) && deserializedValue != null)
                 {
-                    m_RXCRCCalculationEnabled.Value = Convert.ToBoolean(deserializedValue, iFormatProvider);
+                    m_RXCRCCalculationEnabled.Value = Convert.ToBoolean(deserializedValue, provider);
                 }
 
                 if (m_DeserializedParametes.TryGetValue("m_RXCRCCalculationEnabledRW", out deserializedValue) && deserializedValue != null)
                 {
-                    m_RXCRCCalculationEnabled.Configurable = Convert.ToBoolean(deserializedValue, iFormatProvider);
+                    m_RXCRCCalculationEnabled.Configurable = Convert.ToBoolean(deserializedValue, provider);
                 }
 
                 DeserializeBooleanWithAccessInfo(ref m_TXRawDataSLGeneration, "m_TXRawDataSLGeneration");
@@ -195,19 +195,19 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
                     // Convert.ToUInt32 throws on negative or too-large stored numbers, and that
                     // throw surfaces as a SerializationException. For example, a stored -1 fails
                     // the load rather than wrapping to 4294967295.
-                    m_UserDefinedId.Value = Convert.ToUInt32(deserializedValue, iFormatProvider);
+                    m_UserDefinedId.Value = Convert.ToUInt32(deserializedValue, provider);
                 }
 
                 DeserializeBooleanWithAccessInfo(ref m_IgnoreUpdateBit, "m_IgnoreUpdateBit");
 
                 if (m_DeserializedParametes.TryGetValue("m_MaxNumberOfSLRawDataBytes", out deserializedValue) && deserializedValue != null)
                 {
-                    m_MaxNumberOfSLRawDataBytes.Value = Convert.ToUInt32(deserializedValue, iFormatProvider);
+                    m_MaxNumberOfSLRawDataBytes.Value = Convert.ToUInt32(deserializedValue, provider);
                 }
 
                 if (m_DeserializedParametes.TryGetValue("m_MaxNumberOfSLRawDataBytesRW", out deserializedValue) && deserializedValue != null)
                 {
-                    m_MaxNumberOfSLRawDataBytes.Configurable = Convert.ToBoolean(deserializedValue, iFormatProvider);
+                    m_MaxNumberOfSLRawDataBytes.Configurable = Convert.ToBoolean(deserializedValue, provider);
                 }
 
                 DeserializeBooleanWithAccessInfo(ref m_InitSLModelHWEnable, "m_InitSLModelHWEnable");

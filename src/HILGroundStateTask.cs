@@ -49,7 +49,7 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
 				object value;
 				// Stored numbers and booleans are converted with a fixed culture, so a saved file
 				// reads the same on any machine locale.
-				IFormatProvider numberFormatInfo = CultureInfo.GetCultureInfo("en-US"); 
+				IFormatProvider provider = CultureInfo.GetCultureInfo("en-US"); 
 				if (m_DeserializedParametes.TryGetValue("m_StartupSyncMode", out value))
 				{
 					// A missing key or a null stored value leaves the default from
@@ -63,21 +63,21 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
 				{
 					if (value != null)
 					{
-						m_MaxCycleCounterValue.Value = Convert.ToUInt32(value, numberFormatInfo);
+						m_MaxCycleCounterValue.Value = Convert.ToUInt32(value, provider);
 					}
 				}
 				if (m_DeserializedParametes.TryGetValue("m_IsShifted", out value))
 				{
 					if (value != null)
 					{
-						m_IsShifted.Value = Convert.ToBoolean(value, numberFormatInfo);
+						m_IsShifted.Value = Convert.ToBoolean(value, provider);
 					}
 				}
 				if (m_DeserializedParametes.TryGetValue("m_PhaseShift", out value))
 				{
 					if (value != null)
 					{
-						m_PhaseShift.Value = Convert.ToInt32(value, numberFormatInfo);
+						m_PhaseShift.Value = Convert.ToInt32(value, provider);
 					}
 				}
 				if (m_DeserializedParametes.TryGetValue("m_EntryCCode", out value))

@@ -92,15 +92,15 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
                 this.CreateParameters();
                 // Stored values are converted with a fixed en-US culture, so a project file reads
                 // the same whatever the current machine culture is.
-                IFormatProvider ifp = System.Globalization.CultureInfo.GetCultureInfo("en-US");
+                IFormatProvider provider = System.Globalization.CultureInfo.GetCultureInfo("en-US");
                 // A missing or null ECU port id keeps the empty-string default.
                 if (m_DeserializedParametes.TryGetValue("m_ECUPortId", out value) && value != null)
                 {
-                    this.m_ECUPortId.Value = Convert.ToString(value, ifp);
+                    this.m_ECUPortId.Value = Convert.ToString(value, provider);
                 }
                 if (m_DeserializedParametes.TryGetValue("m_ECUId", out value) && value != null)
                 {
-                    this.m_ECUId.Value = Convert.ToString(value, ifp);
+                    this.m_ECUId.Value = Convert.ToString(value, provider);
                 }
                 // IsSimulated and IsMonitored are saved without an "RW" entry, so only their value
                 // is restored.
@@ -113,7 +113,7 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
                 // A missing or null counter keeps the default of -1 from CreateParameters.
                 if (m_DeserializedParametes.TryGetValue("m_TaskChainCounterValue", out value) && value != null)
                 {
-                    this.m_TaskChainCounterValue.Value = Convert.ToInt32(value, ifp);
+                    this.m_TaskChainCounterValue.Value = Convert.ToInt32(value, provider);
                 }
                 // When the key is present but holds null, CCMembership is forced to 1. When the
                 // key is absent, the default of 1 from CreateParameters stays.
@@ -121,7 +121,7 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
                 {
                     if (value != null)
                     {
-                        this.m_CCMembership.Value = Convert.ToInt32(value, ifp);
+                        this.m_CCMembership.Value = Convert.ToInt32(value, provider);
                     }
                     else
                     {
