@@ -67,68 +67,68 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
 
         CreateParameters();
 
-        object o;
+        object value;
         // Conversions use a fixed en-US culture so that string forms are read the same on every
         // machine. For example, "1.5" parses as 1.5 and not as 15 under a comma-decimal culture.
         IFormatProvider culture = CultureInfo.GetCultureInfo("en-US");
 
-        if (m_DeserializedParametes.TryGetValue("m_LongNameEn", out o) && (o != null))
+        if (m_DeserializedParametes.TryGetValue("m_LongNameEn", out value) && (value != null))
         {
-          m_LongNameEn.Value = Convert.ToString(o, culture);
+          m_LongNameEn.Value = Convert.ToString(value, culture);
         }
-        if (m_DeserializedParametes.TryGetValue("m_LongNameDe", out o) && (o != null))
+        if (m_DeserializedParametes.TryGetValue("m_LongNameDe", out value) && (value != null))
         {
-          m_LongNameDe.Value = Convert.ToString(o, culture);
+          m_LongNameDe.Value = Convert.ToString(value, culture);
         }
-        if (m_DeserializedParametes.TryGetValue("m_DescriptionEn", out o) && (o != null))
+        if (m_DeserializedParametes.TryGetValue("m_DescriptionEn", out value) && (value != null))
         {
-          m_DescriptionEn.Value = Convert.ToString(o, culture);
+          m_DescriptionEn.Value = Convert.ToString(value, culture);
         }
-        if (m_DeserializedParametes.TryGetValue("m_DescriptionDe", out o) && (o != null))
+        if (m_DeserializedParametes.TryGetValue("m_DescriptionDe", out value) && (value != null))
         {
-          m_DescriptionDe.Value = Convert.ToString(o, culture);
-        }
-
-        if (m_DeserializedParametes.TryGetValue("m_RevisionLabel", out o) && (o != null))
-        {
-          m_RevisionLabel.Value = Convert.ToString(o, culture);
-        }
-        if (m_DeserializedParametes.TryGetValue("m_ECUNetworkFileName", out o) && (o != null))
-        {
-          m_ECUNetworkFileName.Value = Convert.ToString(o, culture);
-        }
-        if (m_DeserializedParametes.TryGetValue("m_ECUNetworkFileFormat", out o) && (o != null))
-        {
-          m_ECUNetworkFileFormat.Value = Convert.ToString(o, culture);
-        }
-        if (m_DeserializedParametes.TryGetValue("m_ECUNetworkFileVersion", out o) && (o != null))
-        {
-          m_ECUNetworkFileVersion.Value = Convert.ToString(o, culture);
-        }
-        if (m_DeserializedParametes.TryGetValue("m_ECUNetworkFileTime", out o) && (o != null))
-        {
-          m_ECUNetworkFileTime.Value = Convert.ToDateTime(o, culture);
+          m_DescriptionDe.Value = Convert.ToString(value, culture);
         }
 
-        if (m_DeserializedParametes.TryGetValue("m_DataManagerAssemblyVersion", out o) && (o != null))
+        if (m_DeserializedParametes.TryGetValue("m_RevisionLabel", out value) && (value != null))
+        {
+          m_RevisionLabel.Value = Convert.ToString(value, culture);
+        }
+        if (m_DeserializedParametes.TryGetValue("m_ECUNetworkFileName", out value) && (value != null))
+        {
+          m_ECUNetworkFileName.Value = Convert.ToString(value, culture);
+        }
+        if (m_DeserializedParametes.TryGetValue("m_ECUNetworkFileFormat", out value) && (value != null))
+        {
+          m_ECUNetworkFileFormat.Value = Convert.ToString(value, culture);
+        }
+        if (m_DeserializedParametes.TryGetValue("m_ECUNetworkFileVersion", out value) && (value != null))
+        {
+          m_ECUNetworkFileVersion.Value = Convert.ToString(value, culture);
+        }
+        if (m_DeserializedParametes.TryGetValue("m_ECUNetworkFileTime", out value) && (value != null))
+        {
+          m_ECUNetworkFileTime.Value = Convert.ToDateTime(value, culture);
+        }
+
+        if (m_DeserializedParametes.TryGetValue("m_DataManagerAssemblyVersion", out value) && (value != null))
         {
           // This is a direct cast with no conversion. A stored value that is not a Version throws,
           // and the catch below turns that into a SerializationException.
-          m_DataManagerAssemblyVersion.Value = (Version)o;
+          m_DataManagerAssemblyVersion.Value = (Version)value;
         }
 
-        if (m_DeserializedParametes.TryGetValue("m_FlexRayConfigurationManagerAssemblyVersion", out o) && (o != null))
+        if (m_DeserializedParametes.TryGetValue("m_FlexRayConfigurationManagerAssemblyVersion", out value) && (value != null))
         {
-          m_FlexRayConfigurationManagerAssemblyVersion.Value = (Version)o;
+          m_FlexRayConfigurationManagerAssemblyVersion.Value = (Version)value;
         }
 
-        if (m_DeserializedParametes.TryGetValue("m_TXSlotSafetyMarginFactor", out o) && (o != null))
+        if (m_DeserializedParametes.TryGetValue("m_TXSlotSafetyMarginFactor", out value) && (value != null))
         {
-          m_TXSlotSafetyMarginFactor.Value = Convert.ToDouble(o, culture);
+          m_TXSlotSafetyMarginFactor.Value = Convert.ToDouble(value, culture);
         }
-        if (m_DeserializedParametes.TryGetValue("m_RXSlotSafetyMarginFactor", out o) && (o != null))
+        if (m_DeserializedParametes.TryGetValue("m_RXSlotSafetyMarginFactor", out value) && (value != null))
         {
-          m_RXSlotSafetyMarginFactor.Value = Convert.ToDouble(o, culture);
+          m_RXSlotSafetyMarginFactor.Value = Convert.ToDouble(value, culture);
         }
       }
       catch
