@@ -620,22 +620,22 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
 
         public override void UnregisterChild(IElementSuperUser childElement)
         {
-            IElement childToRegister = childElement as IElement;
+            IElement childToUnregister = childElement as IElement;
 
             switch (childElement.Type)
             {
                 case EElementType.InPort:
                     // Remove takes out only the first matching entry, and an element that is not
                     // listed is ignored here. The base call below still runs in that case.
-                    m_InPort.Remove(childToRegister);
+                    m_InPort.Remove(childToUnregister);
                     break;
 
                 case EElementType.OutPort:
-                    m_OutPort.Remove(childToRegister);
+                    m_OutPort.Remove(childToUnregister);
                     break;
 
                 case EElementType.HILCCBuffer:
-                    m_HILCCBuffer.Remove(childToRegister);
+                    m_HILCCBuffer.Remove(childToUnregister);
                     break;
 
                 default:
@@ -673,18 +673,18 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
 
         public override void UnregisterParent(IElementSuperUser parentElement)
         {
-            IElement parentToRegister = parentElement as IElement;
+            IElement parentToUnregister = parentElement as IElement;
 
             switch (parentElement.Type)
             {
                 case EElementType.ECU:
                     // A parent registered twice must be unregistered twice to disappear from this
                     // list.
-                    m_ECU.Remove(parentToRegister);
+                    m_ECU.Remove(parentToUnregister);
                     break;
 
                 case EElementType.Channel:
-                    m_Channel.Remove(parentToRegister);
+                    m_Channel.Remove(parentToUnregister);
                     break;
 
                 default:

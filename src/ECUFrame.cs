@@ -174,17 +174,17 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
             // The as-cast gives null if the element is not an IElement, and that null would still
             // be added to the list. Type and Id are read from the original reference, so the
             // switch itself does not depend on the cast.
-            IElement parentElement = childElement as IElement;
+            IElement childElementAsIElement = childElement as IElement;
             switch (childElement.Type)
             {
                 case EElementType.ECUFrameMultiplexer:
-                    m_ECUFrameMultiplexer.Add(parentElement);
+                    m_ECUFrameMultiplexer.Add(childElementAsIElement);
                     break;
                 case EElementType.ECUSignalInstance:
-                    m_ECUSignalInstance.Add(parentElement);
+                    m_ECUSignalInstance.Add(childElementAsIElement);
                     break;
                 case EElementType.ECUAbsolutelyScheduledTiming:
-                    m_ECUAbsolutelyScheduledTiming.Add(parentElement);
+                    m_ECUAbsolutelyScheduledTiming.Add(childElementAsIElement);
                     break;
                 default:
                     throw new IncorrectElementTypeException(childElement.Id, childElement.Type);
@@ -200,17 +200,17 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
         /// </summary>
         public override void UnregisterChild(IElementSuperUser childElement)
         {
-            IElement parentElement = childElement as IElement;
+            IElement childElementAsIElement = childElement as IElement;
             switch (childElement.Type)
             {
                 case EElementType.ECUFrameMultiplexer:
-                    m_ECUFrameMultiplexer.Remove(parentElement);
+                    m_ECUFrameMultiplexer.Remove(childElementAsIElement);
                     break;
                 case EElementType.ECUSignalInstance:
-                    m_ECUSignalInstance.Remove(parentElement);
+                    m_ECUSignalInstance.Remove(childElementAsIElement);
                     break;
                 case EElementType.ECUAbsolutelyScheduledTiming:
-                    m_ECUAbsolutelyScheduledTiming.Remove(parentElement);
+                    m_ECUAbsolutelyScheduledTiming.Remove(childElementAsIElement);
                     break;
                 default:
                     throw new IncorrectElementTypeException(childElement.Id, childElement.Type);
@@ -225,20 +225,20 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
         /// </summary>
         public override void RegisterParent(IElementSuperUser parentElement)
         {
-            IElement copiedParentElement = parentElement as IElement;
+            IElement parentElementAsIElement = parentElement as IElement;
             switch (parentElement.Type)
             {
                 case EElementType.InPort:
-                    m_InPort.Add(copiedParentElement);
+                    m_InPort.Add(parentElementAsIElement);
                     break;
                 case EElementType.OutPort:
-                    m_OutPort.Add(copiedParentElement);
+                    m_OutPort.Add(parentElementAsIElement);
                     break;
                 case EElementType.Channel:
-                    m_Channel.Add(copiedParentElement);
+                    m_Channel.Add(parentElementAsIElement);
                     break;
                 case EElementType.ECULPDU:
-                    m_ECULPDU.Add(copiedParentElement);
+                    m_ECULPDU.Add(parentElementAsIElement);
                     break;
                 default:
                     throw new IncorrectElementTypeException(parentElement.Id, parentElement.Type);
@@ -254,20 +254,20 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
         /// </summary>
         public override void UnregisterParent(IElementSuperUser parentElement)
         {
-            IElement copiedParentElement = parentElement as IElement;
+            IElement parentElementAsIElement = parentElement as IElement;
             switch (parentElement.Type)
             {
                 case EElementType.InPort:
-                    m_InPort.Remove(copiedParentElement);
+                    m_InPort.Remove(parentElementAsIElement);
                     break;
                 case EElementType.OutPort:
-                    m_OutPort.Remove(copiedParentElement);
+                    m_OutPort.Remove(parentElementAsIElement);
                     break;
                 case EElementType.Channel:
-                    m_Channel.Remove(copiedParentElement);
+                    m_Channel.Remove(parentElementAsIElement);
                     break;
                 case EElementType.ECULPDU:
-                    m_ECULPDU.Remove(copiedParentElement);
+                    m_ECULPDU.Remove(parentElementAsIElement);
                     break;
                 default:
                     throw new IncorrectElementTypeException(parentElement.Id, parentElement.Type);

@@ -94,11 +94,11 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
         {
             // The type is checked before the sub-frame is stored, so an unsupported child changes
             // nothing. The same null-from-cast caveat applies as in the frame class.
-            IElement parentElement = childElement as IElement;
+            IElement childElementAsIElement = childElement as IElement;
             switch (childElement.Type)
             {
                 case EElementType.ECUSubFrame:
-                    m_ECUSubFrame.Add(parentElement);
+                    m_ECUSubFrame.Add(childElementAsIElement);
                     break;
                 default:
                     throw new IncorrectElementTypeException(childElement.Id, childElement.Type);
@@ -113,11 +113,11 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
         /// </summary>
         public override void UnregisterChild(IElementSuperUser childElement)
         {
-            IElement parentElement = childElement as IElement;
+            IElement childElementAsIElement = childElement as IElement;
             switch (childElement.Type)
             {
                 case EElementType.ECUSubFrame:
-                    m_ECUSubFrame.Remove(parentElement);
+                    m_ECUSubFrame.Remove(childElementAsIElement);
                     break;
                 default:
                     throw new IncorrectElementTypeException(childElement.Id, childElement.Type);
@@ -131,11 +131,11 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
         /// </summary>
         public override void RegisterParent(IElementSuperUser parentElement)
         {
-            IElement copiedParentElement = parentElement as IElement;
+            IElement parentElementAsIElement = parentElement as IElement;
             switch (parentElement.Type)
             {
                 case EElementType.ECUFrame:
-                    m_ECUFrame.Add(copiedParentElement);
+                    m_ECUFrame.Add(parentElementAsIElement);
                     break;
                 default:
                     throw new IncorrectElementTypeException(parentElement.Id, parentElement.Type);
@@ -149,11 +149,11 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
         /// </summary>
         public override void UnregisterParent(IElementSuperUser parentElement)
         {
-            IElement copiedParentElement = parentElement as IElement;
+            IElement parentElementAsIElement = parentElement as IElement;
             switch (parentElement.Type)
             {
                 case EElementType.ECUFrame:
-                    m_ECUFrame.Remove(copiedParentElement);
+                    m_ECUFrame.Remove(parentElementAsIElement);
                     break;
                 default:
                     throw new IncorrectElementTypeException(parentElement.Id, parentElement.Type);

@@ -404,11 +404,11 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
         {
             // With "as", a child that does not implement IElement yields null, and that null is
             // what gets added to the list.
-            IElement childElementNoSu = childElement as IElement;
+            IElement childElementAsIElement = childElement as IElement;
             switch (childElement.Type)
             {
                 case EElementType.HILSignalInstance:
-                    m_HILSignalInstance.Add(childElementNoSu);
+                    m_HILSignalInstance.Add(childElementAsIElement);
                     break;
                 default:
                     throw new IncorrectElementTypeException(childElement.Id, childElement.Type);
@@ -424,13 +424,13 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
         /// <param name="childElement">The child element.</param>
         public override void UnregisterChild(IElementSuperUser childElement)
         {
-            IElement childElementNoSu = childElement as IElement;
+            IElement childElementAsIElement = childElement as IElement;
             switch (childElement.Type)
             {
                 case EElementType.HILSignalInstance:
                     // Remove drops only the first matching entry and does nothing if the element
                     // is absent. A child registered twice stays listed once after one unregister.
-                    m_HILSignalInstance.Remove(childElementNoSu);
+                    m_HILSignalInstance.Remove(childElementAsIElement);
                     break;
                 default:
                     throw new IncorrectElementTypeException(childElement.Id, childElement.Type);
@@ -444,25 +444,25 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
         /// <param name="parentElement">The parent element.</param>
         public override void RegisterParent(IElementSuperUser parentElement)
         {
-            IElement parentElementNoSu = parentElement as IElement;
+            IElement parentElementAsIElement = parentElement as IElement;
             switch (parentElement.Type)
             {
                 case EElementType.HILCCBuffer:
                     // Duplicate registrations are not filtered, so registering the same buffer
                     // twice lists it twice.
-                    m_HILCCBuffer.Add(parentElementNoSu);
+                    m_HILCCBuffer.Add(parentElementAsIElement);
                     break;   
                 case EElementType.HILOutPort:
-                    m_HILOutPort.Add(parentElementNoSu);
+                    m_HILOutPort.Add(parentElementAsIElement);
                     break;
                 case EElementType.HILInPort:
-                    m_HILInPort.Add(parentElementNoSu);
+                    m_HILInPort.Add(parentElementAsIElement);
                     break;
                 case EElementType.HILCommunicationTask:
-                    m_HILCommunicationTask.Add(parentElementNoSu);
+                    m_HILCommunicationTask.Add(parentElementAsIElement);
                     break;
                 case EElementType.HILLPDU:
-                    m_HILLPDU.Add(parentElementNoSu);
+                    m_HILLPDU.Add(parentElementAsIElement);
                     break;
                 default:
                     throw new IncorrectElementTypeException(parentElement.Id, parentElement.Type);
@@ -478,25 +478,25 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
         /// <param name="parentElement">The parent element.</param>
         public override void UnregisterParent(IElementSuperUser parentElement)
         {
-            IElement parentElementNoSu = parentElement as IElement;
+            IElement parentElementAsIElement = parentElement as IElement;
             switch (parentElement.Type)
             {
                 case EElementType.HILCCBuffer:
                     // List.Remove returns false without throwing when the parent was never
                     // registered, so an unbalanced unregister passes silently here.
-                    m_HILCCBuffer.Remove(parentElementNoSu);
+                    m_HILCCBuffer.Remove(parentElementAsIElement);
                     break;
                 case EElementType.HILOutPort:
-                    m_HILOutPort.Remove(parentElementNoSu);
+                    m_HILOutPort.Remove(parentElementAsIElement);
                     break;
                 case EElementType.HILInPort:
-                    m_HILInPort.Remove(parentElementNoSu);
+                    m_HILInPort.Remove(parentElementAsIElement);
                     break;
                 case EElementType.HILCommunicationTask:
-                    m_HILCommunicationTask.Remove(parentElementNoSu);
+                    m_HILCommunicationTask.Remove(parentElementAsIElement);
                     break;
                 case EElementType.HILLPDU:
-                    m_HILLPDU.Remove(parentElementNoSu);
+                    m_HILLPDU.Remove(parentElementAsIElement);
                     break;
                 default:
                     throw new IncorrectElementTypeException(parentElement.Id, parentElement.Type);
