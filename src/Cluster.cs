@@ -663,7 +663,7 @@ using torneTec.FlexRayMM.MessageManager.Interfaces;
 
         }
 
-        #region INodeSuperUser
+        #region Public methods
 
         /// <summary>
         /// The caller must hold the serialization formatter permission, because this method exposes

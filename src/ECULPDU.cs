@@ -136,7 +136,7 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
 
         #endregion
 
-        #region RegisterPeriodicEvent RegisterChild UnregisterChild RegisterParent UnregisterParent methods
+        #region RegisterChild UnregisterChild RegisterParent UnregisterParent methods
         /// <summary>
         /// The local list is updated first and the base call runs only after the type check passes,
         /// so a rejected child never reaches the base registration. A duplicate registration adds

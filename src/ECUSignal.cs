@@ -129,7 +129,7 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
         }
         #endregion
 
-        #region RegisterPeriodicEvent RegisterChild UnregisterChild RegisterParent UnregisterParent methods
+        #region RegisterChild UnregisterChild RegisterParent UnregisterParent methods
         /// <summary>
         /// The type check comes before the base call, so a wrong child type throws with nothing
         /// changed. Registering the same child again adds a second entry.

@@ -94,7 +94,7 @@ namespace torneTec.FlexRayMM.FlexRayDataModel
         }
         #endregion
 
-        #region RegisterPeriodicEvent RegisterChild UnregisterChild RegisterParent UnregisterParent methods
+        #region RegisterChild UnregisterChild RegisterParent UnregisterParent methods
         /// <summary>
         /// It always throws, so no child can ever be linked. The base RegisterChild is never
         /// reached from this class.
