@@ -23,15 +23,22 @@ namespace torneTec.FlexRayMM.FlexRayDataModel.Tests
             target.Configurable = configurable;
         }
 
-        [Fact]
-        public void HILAPIStructureComesBackWithEveryLinkAndValue()
+        // Gives every element a ShortName that is not configurable and a FibexId that is, so both
+        // base values and their flags must come back.
+        private static void NameEveryElement(DataStructure structure)
         {
-            DataStructure structure = Trees.Build(EDataStructureType.EDataStructureType_HILAPI, Trees.HILAPILinks);
             foreach (IElement element in structure.Elements.Values)
             {
                 Set(structure, element.Id, "ShortName", "Name of " + element.Id, false);
                 Set(structure, element.Id, "FibexId", "FIBEX-" + element.Id, true);
             }
+        }
+
+        [Fact]
+        public void HILAPIStructureComesBackWithEveryLinkAndValue()
+        {
+            DataStructure structure = Trees.Build(EDataStructureType.EDataStructureType_HILAPI, Trees.HILAPILinks);
+            NameEveryElement(structure);
             Set(structure, "CommunicationController", "TerminationMode", 3u, false);
             Set(structure, "HILCCBuffer", "SlotId", 12u, false);
             Set(structure, "HILFrame", "KeySlotWasUsed", true, false);
@@ -57,11 +64,7 @@ namespace torneTec.FlexRayMM.FlexRayDataModel.Tests
         public void DeclarationStructureComesBackWithEveryLinkAndValue()
         {
             DataStructure structure = Trees.Build(EDataStructureType.EDataStructureType_Declaration, SerializableDeclarationLinks);
-            foreach (IElement element in structure.Elements.Values)
-            {
-                Set(structure, element.Id, "ShortName", "Name of " + element.Id, false);
-                Set(structure, element.Id, "FibexId", "FIBEX-" + element.Id, true);
-            }
+            NameEveryElement(structure);
             Set(structure, "CommunicationController", "TerminationMode", 3u, false);
             Set(structure, "ECUDiagnosticAddress", "DiagnosticAddress", 0x7E0, false);
 
